@@ -10,11 +10,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
-// 이벤트 시스템을 사용하기 위해 추가해준다.
-using UnityEngine.EventSystems;
-
 using UnityEngine.Advertisements;
-using UnityEngine.Purchasing;
 
 public class BattleManager : MonoBehaviour
 {

@@ -17,7 +17,9 @@ public class DatabaseManager : MonoBehaviour
     //DATABASE NAME FIELD
     string serverMainName = string.Empty;
     string serverDatabase = string.Empty;
-    string url_getValue = "http://203.0.113.10/CKS_LoadScores.php";
+    //EVERY CKS_ ADDRESS IS BUILT FROM IT
+    public string serverAddress = "http://203.0.113.10";
+    string url_getValue = "/CKS_LoadScores.php";
     string serverPassword = string.Empty;
     public int catCanLive = 0;
     public int catStone = 0;
@@ -82,7 +84,7 @@ public class DatabaseManager : MonoBehaviour
 
     public GameObject couponWindow;
 
-    string url_setCoupon = "http://203.0.113.10/CKS_SetCoupon.php";
+    string url_setCoupon = "/CKS_SetCoupon.php";
     #endregion
 
     void Start()
@@ -111,7 +113,7 @@ public class DatabaseManager : MonoBehaviour
     }
     IEnumerator Registration()
     {
-        url_setProfile = "http://203.0.113.10/CKS_SetValue.php";
+        url_setProfile = serverAddress + "/CKS_SetValue.php";
 
         set_result.text = "Acessing Database";
 
@@ -159,7 +161,7 @@ public class DatabaseManager : MonoBehaviour
 
     IEnumerator SaveGoods()
     {
-        url_setGoods = "http://203.0.113.10/CKS_SaveGoods.php";
+        url_setGoods = serverAddress + "/CKS_SaveGoods.php";
 
         set_result.text = "Saving Database";
         if(PlayerPrefs.GetInt("Ep1End")==1)
@@ -196,15 +198,15 @@ public class DatabaseManager : MonoBehaviour
     {
         if(PlayerPrefs.GetInt("SeletedEnglish")==1)
         {
-            url_setValue = "http://203.0.113.10/CKS_SaveScoresE.php";
+            url_setValue = serverAddress + "/CKS_SaveScoresE.php";
         }
         if (PlayerPrefs.GetInt("SeletedJapanese") == 1)
         {
-            url_setValue = "http://203.0.113.10/CKS_SaveScoresJ.php";
+            url_setValue = serverAddress + "/CKS_SaveScoresJ.php";
         }
         if (PlayerPrefs.GetInt("SeletedKorean") == 1)
         {
-            url_setValue = "http://203.0.113.10/CKS_SaveScores.php";
+            url_setValue = serverAddress + "/CKS_SaveScores.php";
         }
         set_result.text = "Saving Database";
 
@@ -228,7 +230,7 @@ public class DatabaseManager : MonoBehaviour
     }
     IEnumerator Authentication()
     {
-        url_checkValue = "http://203.0.113.10/CKS_CheckValue.php";
+        url_checkValue = serverAddress + "/CKS_CheckValue.php";
         if (PlayerPrefs.GetString("UserName").Equals(string.Empty) == false)
         {
            
@@ -278,16 +280,16 @@ public class DatabaseManager : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("SeletedEnglish") ==1)
         {
-            url_getTValue = "http://203.0.113.10/CKS_LoadPScoresE.php";
+            url_getTValue = serverAddress + "/CKS_LoadPScoresE.php";
         }
         if (PlayerPrefs.GetInt("SeletedJapanese") == 1)
         {
-            url_getTValue = "http://203.0.113.10/CKS_LoadPScoresJ.php";
+            url_getTValue = serverAddress + "/CKS_LoadPScoresJ.php";
         }
 
         if (PlayerPrefs.GetInt("SeletedKorean") == 1)
         {
-            url_getTValue = "http://203.0.113.10/CKS_LoadPScores.php";
+            url_getTValue = serverAddress + "/CKS_LoadPScores.php";
         }
 
 
@@ -318,16 +320,16 @@ public class DatabaseManager : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("SeletedEnglish") ==1)
         {
-            url_getTValue = "http://203.0.113.10/CKS_LoadPScoresE.php";
+            url_getTValue = serverAddress + "/CKS_LoadPScoresE.php";
         }
         if (PlayerPrefs.GetInt("SeletedJapanese") == 1)
         {
-            url_getTValue = "http://203.0.113.10/CKS_LoadPScoresJ.php";
+            url_getTValue = serverAddress + "/CKS_LoadPScoresJ.php";
         }
 
         if (PlayerPrefs.GetInt("SeletedKorean") == 1)
         {
-            url_getTValue = "http://203.0.113.10/CKS_LoadPScores.php";
+            url_getTValue = serverAddress + "/CKS_LoadPScores.php";
         }
 
 
@@ -379,20 +381,21 @@ public class DatabaseManager : MonoBehaviour
 
     public void User_Info_Reload()
     {
+        StartCoroutine(ReLoad());
     }
     IEnumerator ReLoad()
     {
         if (PlayerPrefs.GetInt("SeletedEnglish") ==1)
         {
-            url_checkValue = "http://203.0.113.10/CKS_CheckValueE.php";
+            url_checkValue = serverAddress + "/CKS_CheckValueE.php";
         }
         if (PlayerPrefs.GetInt("SeletedJapanese") == 1)
         {
-            url_checkValue = "http://203.0.113.10/CKS_CheckValueJ.php";
+            url_checkValue = serverAddress + "/CKS_CheckValueJ.php";
         }
         if (PlayerPrefs.GetInt("SeletedKorean") == 1)
         {
-            url_checkValue = "http://203.0.113.10/CKS_CheckValue.php";
+            url_checkValue = serverAddress + "/CKS_CheckValue.php";
         }
 
         WWWForm ReLoad = stablishedServer();
@@ -447,7 +450,7 @@ public class DatabaseManager : MonoBehaviour
         Couponform.AddField("set_couponNum", set_userCoupon.text);
         Couponform.AddField("set_username", PlayerPrefs.GetString("UserName"));
 
-        WWW Coupondatabase = new WWW(url_setCoupon, Couponform);
+        WWW Coupondatabase = new WWW(serverAddress + url_setCoupon, Couponform);
         yield return Coupondatabase;
 
         if (Coupondatabase.text == "NotCoupon")

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 using IgawDisplayAd.Common;
 
 public class IgawDASampleScene : MonoBehaviour {
