@@ -106,6 +106,7 @@ public class Char_Weapon_Manager : MonoBehaviour
         //텍스트 갱신 함수 호출
         TextWeapons();
         UpPointManager();
+        RelicComplite();
     }
 
     //업그레이드를 할 수 있는지 판단하는 함수

@@ -11,6 +11,7 @@ public class DayControl : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		ahievement = GameObject.Find ("LobbyControl").GetComponent<Achievement> ();
+		m_Anim = GetComponent<Animator> ();
 	}
 
 	public void GiftOn()

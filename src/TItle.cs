@@ -32,7 +32,7 @@ public class TItle : MonoBehaviour {
         }
         yield return new WaitForSeconds(2.0f);
 
-        if (PlayerPrefs.GetInt("SkipTutoM") == 0) {
+        if (PlayerPrefs.GetInt("SavedName") == 0) {
 
             if(PlayerPrefs.GetInt("SeletedEnglish") == 1)
                 SceneManager.LoadScene("Opening_En");
@@ -43,7 +43,7 @@ public class TItle : MonoBehaviour {
             if (PlayerPrefs.GetInt("SeletedKorean") == 1)
                 SceneManager.LoadScene("Opening");
         }
-        if (PlayerPrefs.GetInt("SkipTutoM") == 1) {
+        if (PlayerPrefs.GetInt("SavedName") == 1) {
             
             if (PlayerPrefs.GetInt("SeletedEnglish") == 1)
                 SceneManager.LoadScene("Loading_Lobby_En");

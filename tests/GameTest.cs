@@ -1,14 +1,25 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts on an empty scene with no saves; it fails if the engine reported an exception.
+// Each test starts on an empty scene with no saves and builds the objects its job looks up, as the
+// Inspector would set them. A test fails if the engine reported an exception.
 public abstract class GameTest : IDisposable
 {
+    GameServer server;
+    protected LevelControl level;
+    protected DatabaseManager db;
+    protected LobbyControl lobby;
+    protected Achievement achievement;
+    protected UIShop shop;
+
     protected GameTest()
     {
         UnityHost.Reset();
@@ -17,17 +28,162 @@ public abstract class GameTest : IDisposable
 
     public virtual void Dispose()
     {
+        server?.Dispose();
         Assert.True(UnityHost.Errors.Count == 0, string.Join("\n", UnityHost.Errors.Select(e => e.ToString())));
+    }
+
+    // The game server's stand-in on a free loopback port; it takes the coupon GIFT.
+    protected GameServer Server
+    {
+        get
+        {
+            if (server != null) return server;
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return server = new GameServer(port, "GIFT").Start();
+        }
     }
 
     protected static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
 
-    // A scene object built inactive, so that its components see their Inspector fields in Awake.
     protected static GameObject Make(string name, GameObject parent = null, bool active = true)
     {
         var go = new GameObject(name);
         if (parent != null) go.transform.SetParent(parent.transform);
         go.SetActive(active);
         return go;
+    }
+
+    protected static Text Label(string name = "Text", GameObject parent = null) { return Make(name, parent).AddComponent<Text>(); }
+    protected static Button Btn(string name = "Button") { return Make(name).AddComponent<Button>(); }
+    protected static Image Img(string name = "Image") { return Make(name).AddComponent<Image>(); }
+    protected static Transform Place(string name = "Place", float x = 0) { var t = Make(name).transform; t.position = new Vector3(x, 0, 0); return t; }
+    protected static GameObject[] Panels(int count, bool active = false, string name = "Panel") { return Enumerable.Range(0, count).Select(i => Make(name + i, null, active)).ToArray(); }
+    protected static Button[] Btns(int count) { return Enumerable.Range(0, count).Select(i => Btn("Button" + i)).ToArray(); }
+    protected static Text[] Labels(int count) { return Enumerable.Range(0, count).Select(i => Label("Text" + i)).ToArray(); }
+    protected static Transform[] Places(int count) { return Enumerable.Range(0, count).Select(i => Place("Place" + i, i)).ToArray(); }
+
+    protected static GameObject Prefab(string name, string tag = "Untagged")
+    {
+        GameObject prefab = UnityHost.Prefab(name);
+        prefab.tag = tag;
+        return prefab;
+    }
+
+    protected static GameObject[] Prefabs(int count, string name = "Prefab") { return Enumerable.Range(0, count).Select(i => Prefab(name + i)).ToArray(); }
+
+    protected static Camera MainCamera()
+    {
+        GameObject go = Make("Main Camera");
+        go.tag = "MainCamera";
+        return go.AddComponent<Camera>();
+    }
+
+    protected LevelControl LevelControl()
+    {
+        MainCamera();
+        GameObject go = Make("LevelControl", null, false);
+        level = go.AddComponent<LevelControl>();
+        level.girlsTreasure = new int[160];
+        level.allCanvas = new CanvasScaler[0];
+        level.GetCan = Make("GetCan");
+        go.SetActive(true);
+        return level;
+    }
+
+    // A list whose hidden first child is the row that the game clones for each line of an answer.
+    protected static Transform Lister(string name, int fields)
+    {
+        GameObject list = Make(name);
+        list.AddComponent<RectTransform>();
+        GameObject row = Make("Row", list, false);
+        for (int i = 0; i < fields; i++) Label("Field" + i, row);
+        return list.transform;
+    }
+
+    protected DatabaseManager Database(bool ingame = false)
+    {
+        GameObject go = Make("DatabaseManager", null, false);
+        db = go.AddComponent<DatabaseManager>();
+        db.serverAddress = Server.Address;
+        db.ingame = ingame;
+        db.myGold = Label("Gold");
+        db.myCatStone = Label("Stone");
+        db.myKey = Label("Key");
+        db.myCan = Label("Can");
+        db.set_result = Label("Result");
+        db.set_username = Make("UserName").AddComponent<InputField>();
+        db.successName = Make("SuccessName", null, false);
+        db.failName = Make("FailName", null, false);
+        db.tutoButton = Panels(2, true, "TutoButton");
+        db.userLister = Lister("UserLister", 7);
+        db.userAll = Lister("UserAll", 3);
+        db.userTop = Lister("UserTop", 3);
+        db.reLoad = Label("Rank");
+        db.set_userCoupon = Make("Coupon").AddComponent<InputField>();
+        db.couponbutton = Btn("CouponButton");
+        db.couponWindow = Make("CouponWindow");
+        go.SetActive(true);
+        return db;
+    }
+
+    // The lobby's shared objects: LevelControl, DatabaseManager, the ad and game-service helpers,
+    // the shop, and LobbyControl with its Achievement.
+    protected LobbyControl Lobby()
+    {
+        LevelControl();
+        Database();
+        Make("GoogleLeaderBoard").AddComponent<GoogleLeaderBoard>().achievementId = "achievement";
+        Make("UnityAdsHelper").AddComponent<UnityAdsHelper>();
+
+        GameObject shopObject = Make("UIShop", null, false);
+        shop = shopObject.AddComponent<UIShop>();
+        shop.CatStone = Make("CatStoneTab");
+        shop.Gold = Make("GoldTab", null, false);
+        shop.Purchase = Panels(3, false, "Purchase");
+        shop.BuyGoldPan = Panels(6, false, "BuyGold");
+        shop.Succes = Make("Succes", null, false);
+        shop.goldFx = Prefab("GoldFx");
+        shop.stoneFx = Prefab("StoneFx");
+        shop.goldFxPlace = Place("GoldFxPlace");
+        shop.stoneFxPlace = Place("StoneFxPlace");
+        shopObject.SetActive(true);
+
+        GameObject control = Make("LobbyControl", null, false);
+        lobby = control.AddComponent<LobbyControl>();
+        lobby.Canvases = Panels(7, false, "Canvas");
+        lobby.town = Panels(12, false, "Town");
+        lobby.SmallCanvases = Panels(10, false, "SmallCanvas");
+        lobby.menuCanvas = Make("MenuCanvas").AddComponent<CanvasGroup>();
+        lobby.blackCanvas = Make("BlackCanvas").AddComponent<CanvasGroup>();
+        lobby.blackCanvas.alpha = 0;
+        lobby.LobbyObject = Make("LobbyObject");
+        lobby.LobbyObject.AddComponent<Animator>();
+        lobby.Notkey = Make("Notkey", null, false);
+        lobby.Notstone = Make("Notstone", null, false);
+        lobby.Notgold = Make("Notgold", null, false);
+        lobby.Notcan = Make("Notcan", null, false);
+        lobby.NotItem = Make("NotItem", null, false);
+        lobby.Talk = Make("Talk");
+        lobby.mainMenu = Make("MainMenu");
+        achievement = control.AddComponent<Achievement>();
+        achievement.Nomal = Panels(27, false, "Nomal");
+        achievement.Select = Panels(27, false, "Select");
+        achievement.Closed = Panels(27, false, "Closed");
+        achievement.giftButton = Make("GiftButton");
+        achievement.giftButton.AddComponent<Animator>();
+        control.SetActive(true);
+        return lobby;
+    }
+
+    // The player registered on the server stand-in and stored as the game stores it.
+    protected void Registered(string name)
+    {
+        db.set_username.text = name;
+        db.User_Register();
+        UnityHost.Step();
+        Assert.Equal(name, PlayerPrefs.GetString("UserName"));
     }
 }
