@@ -186,4 +186,75 @@ public abstract class GameTest : IDisposable
         UnityHost.Step();
         Assert.Equal(name, PlayerPrefs.GetString("UserName"));
     }
+
+    // SpawnPlayers as the lobby holds it: the cats and girls placed in the scene, training,
+    // rest and adventure panels.
+    protected SpawnPlayers LobbyPlayers()
+    {
+        GameObject go = Make("SpawnPlayers", null, false);
+        SpawnPlayers players = go.AddComponent<SpawnPlayers>();
+        players.character = Panels(10, true, "Cat");
+        players.battlMapChar = Panels(10, true, "MapCat");
+        players.playerSpawnPlace = Places(3);
+        players.playerSpPositon = Places(3);
+        players.battlMapSpawnPlace = Places(3);
+        players.girls = Panels(4, true, "Girl");
+        players.girlsBuff = Panels(4, true, "BuffGirl");
+        players.girlSpawnPlace = Place("GirlPlace");
+        players.restCat = Panels(10, false, "RestCat");
+        players.helpCat = Panels(10, false, "HelpCat");
+        players.playerSpawnRestGold = Places(3);
+        players.playerSpawnPlaceRestAds = Places(3);
+        players.playerSpawnPlaceRestStone = Places(3);
+        players.soldier = new[] { Prefab("Soldier") };
+        players.soldierSpawnPlace = Places(2);
+        players.traingButton = Panels(6, true, "Training");
+        players.traingButtonNow = Panels(6, false, "TrainingNow");
+        players.trainingTime = Labels(4);
+        players.soldierUpButton = Btns(3);
+        players.closedTraining = Panels(3, false, "ClosedTraining");
+        players.soldierLv_t = Label("SoldierLv");
+        players.soldierHp_t = Label("SoldierHp");
+        players.soldierAt_t = Label("SoldierAt");
+        players.soldierDf_t = Label("SoldierDf");
+        players.atNow = Label("AtNow");
+        players.atUp = Label("AtUp");
+        players.dfNow = Label("DfNow");
+        players.dfUp = Label("DfUp");
+        players.hpNow = Label("HpNow");
+        players.hpUp = Label("HpUp");
+        players.priceAt = Label("PriceAt");
+        players.priceDf = Label("PriceDf");
+        players.priceHp = Label("PriceHp");
+        players.levels = Label("Levels");
+        players.expGage = Img("ExpGage");
+        players.av01_Button = Btn("Adventure1");
+        players.av02_Button = Btn("Adventure2");
+        players.av03_Button = Btn("Adventure3");
+        players.av04_Button = Btn("Adventure4");
+        players.adventureStart = Panels(8, false, "AdventureStart");
+        players.adventureLevelTx = Label("AdventureLevel");
+        players.avExpTx = Label("AdventureExp");
+        players.avMaxExpTx = Label("AdventureMaxExp");
+        players.adventureTime = Labels(4);
+        players.adventureItemA = Prefabs(3, "ItemA");
+        players.adventureItemB = Prefabs(3, "ItemB");
+        players.adventureItemC = Prefabs(3, "ItemC");
+        players.adventureItemD = Prefabs(3, "ItemD");
+        players.avItemLock = Panels(3, true, "ItemLock");
+        players.itemPlace = Places(12);
+        players.traEffect = Prefab("TrainingEffect");
+        players.resEffect = Prefab("RestEffect");
+        players.levelupEff = Prefab("LevelUpEffect");
+        players.openPlaceAd = Prefab("OpenPlaceEffect");
+        players.traEffectPlace = Make("TrainingEffectPlace");
+        players.armyEffectPlace = Make("ArmyEffectPlace");
+        players.levelupPlace = Make("LevelUpPlace");
+        players.openPlaceAdPlace = Make("OpenPlaceEffectPlace");
+        players.adventure_Result = Make("AdventureResult", null, false);
+        players.adventure_Result_set = Panels(4, false, "AdventureResultSet");
+        players.adventure_Result_G = Make("AdventureResultG", null, false);
+        go.SetActive(true);
+        return players;
+    }
 }
