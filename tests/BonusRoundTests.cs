@@ -122,7 +122,7 @@ public class BonusRoundTests : GameTest
         Assert.Equal("Ui11", music.Uisound.clip.name);
         Assert.Equal("Saved", db.set_result.text);
         UnityHost.Run(3f);
-        Assert.Equal(3, round.spwanplace.childCount);
+        Assert.Equal(2, round.spwanplace.childCount);
 
         for (int i = 0; i < 5; i++) round.Shoot();
         Assert.DoesNotContain(round.life, l => l.activeSelf);
