@@ -11,7 +11,7 @@ public class CharIDSet : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		charIdel.SetActive (true);
-		spawnPlayers = GameObject.Find ("spawnPlayers").GetComponent<SpawnPlayers> ();
+		spawnPlayers = GameObject.Find ("SpawnPlayers").GetComponent<SpawnPlayers> ();
 		selectCon = GameObject.Find ("LobbyCats").GetComponent<SelectController> ();
 	}
 
