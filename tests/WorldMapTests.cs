@@ -4,7 +4,7 @@ using Xunit;
 
 public class WorldMapTests : GameTest
 {
-    static BattleManager Battle(int town, bool ep2 = false)
+    internal static BattleManager Battle(int town, bool ep2 = false)
     {
         GameObject go = Make("BattleManager", null, false);
         BattleManager battle = go.AddComponent<BattleManager>();
