@@ -99,9 +99,11 @@ public abstract class BattleTest : GameTest
         return lifes;
     }
 
-    // Leaders, girl and pets are read from PlayerPrefs as the lobby stored them.
+    // Leaders, girl, pets and the language (Korean unless another is chosen) are read from
+    // PlayerPrefs as the lobby and the title stored them.
     protected void Battle(int town = 2, int stage = 1, bool ep1 = true, float enemyHealth = 20)
     {
+        if (PlayerPrefs.GetInt("SeletedEnglish") + PlayerPrefs.GetInt("SeletedJapanese") == 0) PlayerPrefs.SetInt("SeletedKorean", 1);
         PlayerPrefs.SetInt("TownBattleID", town);
         PlayerPrefs.SetInt((ep1 ? "Battle_StageEp1_Num_" : "Battle_StageEp2_Num_") + town, stage);
         LevelControl();
