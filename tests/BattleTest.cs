@@ -114,11 +114,11 @@ public abstract class BattleTest : GameTest
         Make("BossSpwanPoint").transform.position = new Vector3(0.8f, 0, 0);
         Img("Girl_Skill_Gage");
         Img("Soldier_Skill_Gage");
-        Btn("Soldier_Skill_Button");
+        Btn("Soldier_Skill_Button").interactable = false;
         for (int i = 1; i <= 3; i++)
         {
             Img("Army0" + i + "_Skill_Gage");
-            Btn("Army0" + i + "_Skill_Button");
+            Btn("Army0" + i + "_Skill_Button").interactable = false;
         }
 
         GameObject uiObject = Make("UI", null, false);
@@ -148,6 +148,7 @@ public abstract class BattleTest : GameTest
         (gman.soldier_Skill, gman.soldier_Life, gman.girl_Skill) = (Make("SoldierSkill"), Make("SoldierLife", null, false), Make("GirlSkill"));
         gman.soldier_Life.AddComponent<Button>();
         gman.girl_Skill_Button = Btn("Girl_Skill_Button");
+        gman.girl_Skill_Button.interactable = false;
         (gman.army01_Hp_Gage, gman.army02_Hp_Gage, gman.army03_Hp_Gage, gman.soldier_Hp_Gage, gman.girl_Mp_Gage) = (Img("Hp1"), Img("Hp2"), Img("Hp3"), Img("HpS"), Img("MpGirl"));
         (gman.army01_Lv, gman.army02_Lv, gman.army03_Lv, gman.soldier_Lv) = (Label("Lv1"), Label("Lv2"), Label("Lv3"), Label("LvS"));
         (gman.bossHP, gman.bossHPObj) = (Img("BossHP"), Make("BossHPObj", null, false));
