@@ -18,7 +18,7 @@ public abstract class BattleTest : GameTest
         return Make(name, parent, active);
     }
 
-    static GameObject[] Bubbles(GameObject parent, string name)
+    protected static GameObject[] Bubbles(GameObject parent, string name)
     {
         return Enumerable.Range(0, 2).Select(i =>
         {
