@@ -269,4 +269,24 @@ public class CharacterTests : GameTest
         Assert.True(lobby.Notgold.activeSelf);
         Assert.Equal((500, 0), (db.maxGold, PlayerPrefs.GetInt("UnlockPet2")));
     }
+
+    [Fact]
+    public void ArmyIsPlacedAgainWhenTheLeaderPanelOpens()
+    {
+        PetScene();
+        SpawnPlayers players = LobbyPlayers();
+        UnityHost.Step();
+        PlayerPrefs.SetInt("ArmyLeader01", 2);
+        PlayerPrefs.SetInt("ArmyPet03", 3);
+        GameObject army = Make("StartArmy", null, false);
+        army.AddComponent<StartArmy>();
+        army.SetActive(true);
+        Assert.False(players.character[2].activeSelf);
+        army.SetActive(false);
+        Make("Leader (0)");
+        army.SetActive(true);
+        Assert.True(players.character[2].activeSelf && players.battlMapChar[2].activeSelf);
+        Assert.Equal(players.playerSpawnPlace[0], players.character[2].transform.parent);
+        Assert.Equal(spawnPets.spwanPetPlace[2], spawnPets.pet[3].transform.parent);
+    }
 }
