@@ -75,13 +75,7 @@ public class BonusRoundTests : GameTest
     {
         Database(ingame: true);
         Registered("ari");
-        GameObject bank = Make("MusicBank", null, false);
-        music = bank.AddComponent<MusicPlay>();
-        music.musics = Make("Music").AddComponent<AudioSource>();
-        music.Uisound = Make("UiSound").AddComponent<AudioSource>();
-        music.AudioClips = new[] { new AudioClip() };
-        music.UiAudioClips = Enumerable.Range(0, 13).Select(i => new AudioClip { name = "Ui" + i }).ToArray();
-        bank.SetActive(true);
+        music = MusicBank();
         Make("DestroyZone").transform.position = new Vector3(-5, 0, 0);
         GameObject player = Make("Cat");
         player.tag = "Player";

@@ -93,6 +93,21 @@ public abstract class GameTest : IDisposable
         return level;
     }
 
+    // The scene's music and UI sounds, tracks named Track0 to Track13 and Ui0 to Ui12.
+    protected static MusicPlay MusicBank(bool ep2 = false, bool lobby = false)
+    {
+        GameObject bank = Make("MusicBank", null, false);
+        MusicPlay music = bank.AddComponent<MusicPlay>();
+        music.ep2 = ep2;
+        music.lobby = lobby;
+        music.musics = Make("Music").AddComponent<AudioSource>();
+        music.Uisound = Make("UiSound").AddComponent<AudioSource>();
+        music.AudioClips = Enumerable.Range(0, 14).Select(i => new AudioClip { name = "Track" + i }).ToArray();
+        music.UiAudioClips = Enumerable.Range(0, 13).Select(i => new AudioClip { name = "Ui" + i }).ToArray();
+        bank.SetActive(true);
+        return music;
+    }
+
     // A list whose hidden first child is the row that the game clones for each line of an answer.
     protected static Transform Lister(string name, int fields)
     {

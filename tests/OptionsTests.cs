@@ -5,20 +5,6 @@ using Xunit;
 
 public class OptionsTests : GameTest
 {
-    static MusicPlay MusicBank(bool ep2 = false, bool lobby = false)
-    {
-        GameObject bank = Make("MusicBank", null, false);
-        MusicPlay music = bank.AddComponent<MusicPlay>();
-        music.ep2 = ep2;
-        music.lobby = lobby;
-        music.musics = Make("Music").AddComponent<AudioSource>();
-        music.Uisound = Make("UiSound").AddComponent<AudioSource>();
-        music.AudioClips = Enumerable.Range(0, 14).Select(i => new AudioClip { name = "Track" + i }).ToArray();
-        music.UiAudioClips = Enumerable.Range(0, 13).Select(i => new AudioClip { name = "Ui" + i }).ToArray();
-        bank.SetActive(true);
-        return music;
-    }
-
     [Fact]
     public void OptionsKeepTheSoundChoiceAndChangeTheLanguage()
     {

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -10,13 +9,7 @@ public class StoryTests : GameTest
 
     void StoryScene(bool ep2 = false, bool tuto = false)
     {
-        GameObject bank = Make("MusicBank", null, false);
-        music = bank.AddComponent<MusicPlay>();
-        music.musics = Make("Music").AddComponent<AudioSource>();
-        music.Uisound = Make("UiSound").AddComponent<AudioSource>();
-        music.AudioClips = Enumerable.Range(0, 14).Select(i => new AudioClip { name = "Track" + i }).ToArray();
-        music.UiAudioClips = new AudioClip[13];
-        bank.SetActive(true);
+        music = MusicBank();
         GameObject go = Make("AdMobManager", null, false);
         ads = go.AddComponent<AdMobManager>();
         ads.popcon = Make("Popcon");

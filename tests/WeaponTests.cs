@@ -56,4 +56,31 @@ public class WeaponTests : GameTest
         Assert.False(again.relicDone[1].interactable);
         Assert.True(again.relicDone[0].interactable && again.relicDone[2].interactable);
     }
+
+    [Fact]
+    public void UpgradesWaitForTheCharacterLevelAndTheirPriceAndRelicsCostSpecialPoints()
+    {
+        Lobby();
+        PlayerPrefs.SetInt("CharLevel_2", 15);
+        PlayerPrefs.SetInt("WeaponLV_2", 4);
+        PlayerPrefs.SetInt("ArmorLV_2", 2);
+        Char_Weapon_Manager weapons = Weapons();
+        Assert.True(!weapons.weponUpButton.interactable && weapons.weaponNeedLevel[4].activeSelf && weapons.weaponImage[4].activeSelf);
+        Assert.True(!weapons.armmorUpButton.interactable && weapons.armorNeedLevel[2].activeSelf);
+        Assert.Equal(("+40", "4100"), (weapons.weaponLevelT.text, weapons.armorNeedGold.text));
+
+        db.maxGold = 4000;
+        weapons.ArmorUp();
+        Assert.True(lobby.Notgold.activeSelf);
+        Assert.Equal((4000, 2), (db.maxGold, weapons.armorLevel));
+
+        db.specialpoint = 1;
+        weapons.BuyRelics(2);
+        Assert.True(lobby.NotItem.activeSelf);
+        db.specialpoint = 3;
+        weapons.BuyRelics(2);
+        Assert.Equal(1, db.specialpoint);
+        weapons.RelicDone(3);
+        Assert.Equal(0, PlayerPrefs.GetInt("RelicDone_3"));
+    }
 }
