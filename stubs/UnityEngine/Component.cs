@@ -133,21 +133,14 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
+        // Keeps the world position and scale, as Unity does by default.
         public void SetParent(Transform newParent)
-        {
-            SetParent(newParent, true);
-        }
-
-        public void SetParent(Transform newParent, bool worldPositionStays)
         {
             Vector3 worldPosition = position, worldScale = lossyScale;
             bool was = go.activeInHierarchy;
             SetParentRaw(newParent);
-            if (worldPositionStays)
-            {
-                position = worldPosition;
-                localScale = parentTransform is null ? worldScale : Vector3.Divide(worldScale, parentTransform.lossyScale);
-            }
+            position = worldPosition;
+            localScale = parentTransform is null ? worldScale : Vector3.Divide(worldScale, parentTransform.lossyScale);
             Engine.ActiveChanged(go, was);
         }
 
