@@ -176,15 +176,15 @@ public class BattleManager : MonoBehaviour
     //전투 스킬 사용 --> 사기 대폭 상승
     public void SkillMoraleUp()
     {
-        // The gauges are scaled by 0.01 and set from the morale held before this call's +10, so a
-        // morale of 40 shows 0.4 and then becomes 50; CanBossBattle is not called here.
-        army01MoraleGage.fillAmount = army01Morale * 0.01f;
-        army02MoraleGage.fillAmount = army02Morale * 0.01f;
-        army03MoraleGage.fillAmount = army03Morale * 0.01f;
-
+        // Raises each army's morale by 10, then fills the gauges as Start does, morale over cap;
+        // CanBossBattle is not called here.
         army01Morale += 10;
         army02Morale += 10;
         army03Morale += 10;
+
+        army01MoraleGage.fillAmount = army01Morale / army01MaxMorale;
+        army02MoraleGage.fillAmount = army02Morale / army02MaxMorale;
+        army03MoraleGage.fillAmount = army03Morale / army03MaxMorale;
     }
 
     public void SkillMoraleUpAds()

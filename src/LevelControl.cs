@@ -50,6 +50,7 @@ public class LevelControl : MonoBehaviour {
     void Awake()
     {
         Application.targetFrameRate = 300;
+        Milk = PlayerPrefs.GetInt("Milk");
         // 비율 맞춰지는 코드
 
         if (Camera.main.aspect == 0.6f || Camera.main.aspect == 0.625f) { // 16:9 , 16:10
@@ -218,7 +219,7 @@ public class LevelControl : MonoBehaviour {
                 PlayerPrefs.SetInt("GirlTreasure" + i, 1);
             }
         }
-        for (int i = 99; i < 102; i++) {
+        for (int i = 90; i < 93; i++) {
             if (girlsTreasure[i] == 1 && PlayerPrefs.GetInt("GirlTreasure" + i) == 0) {
                 PlayerPrefs.SetInt("SoDf", PlayerPrefs.GetInt("SoDf") + 1);
                 PlayerPrefs.SetInt("GirlTreasure" + i, 1);

@@ -618,7 +618,7 @@ public class SpawnPlayers : MonoBehaviour
                 soldierLevelAt++;
                 soldierAtt++;
                 SoldierLevelMax();
-                PlayerPrefs.SetInt("SoldierAtt", soldierAtt);
+                PlayerPrefs.SetInt("SoldierAtt", soldierAtt - PlayerPrefs.GetInt("SoAtt"));
                 PlayerPrefs.SetInt("SoldierLevelAt", soldierLevelAt);
                 PriceText();
                 traingButton[0].SetActive(true);
@@ -645,7 +645,7 @@ public class SpawnPlayers : MonoBehaviour
                 soldierLevelDf++;
                 soldierDfc++;
                 SoldierLevelMax();
-                PlayerPrefs.SetInt("SoldierDfc", soldierDfc);
+                PlayerPrefs.SetInt("SoldierDfc", soldierDfc - PlayerPrefs.GetInt("SoDf"));
                 PlayerPrefs.SetInt("SoldierLevelDf", soldierLevelDf);
                 PriceText();
                 traingButton[1].SetActive(true);
@@ -753,7 +753,7 @@ public class SpawnPlayers : MonoBehaviour
             SoldierLevelMax();
             LevelUp();
 
-            PlayerPrefs.SetInt("SoldierAtt", soldierAtt);
+            PlayerPrefs.SetInt("SoldierAtt", soldierAtt - PlayerPrefs.GetInt("SoAtt"));
             PlayerPrefs.SetInt("SoldierLevelAt", soldierLevelAt);
             PriceText();
             traingButton[0].SetActive(false);
@@ -799,7 +799,7 @@ public class SpawnPlayers : MonoBehaviour
             SoldierLevelMax();
             LevelUp();
 
-            PlayerPrefs.SetInt("SoldierDfc", soldierDfc);
+            PlayerPrefs.SetInt("SoldierDfc", soldierDfc - PlayerPrefs.GetInt("SoDf"));
             PlayerPrefs.SetInt("SoldierLevelDf", soldierLevelDf);
             PriceText();
             traingButton[1].SetActive(false);

@@ -254,6 +254,7 @@ public class TreasureBox : MonoBehaviour {
         if (dbM.treasureKey >= key)
         {
             levCon.Milk = 1;
+            PlayerPrefs.SetInt("Milk", 1);
             dbM.User_SaveGoods();
         }
     }

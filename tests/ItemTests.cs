@@ -18,6 +18,16 @@ public class ItemTests : GameTest
     }
 
     [Fact]
+    public void KnightsDefenceRelicsAreTheirOwnAndNotTheHeroesAttackOnes()
+    {
+        PlayerPrefs.SetInt("UnlockRelics90", 1);
+        PlayerPrefs.SetInt("UnlockRelics99", 1);
+        LevelControl();
+        UnityHost.Step();
+        Assert.Equal((1, 1), (PlayerPrefs.GetInt("SoDf"), PlayerPrefs.GetInt("PoAtt")));
+    }
+
+    [Fact]
     public void FoundItemsAddGoodsAndRelicsAndAreSaved()
     {
         LevelControl();

@@ -42,6 +42,21 @@ public class TrainingTests : GameTest
     }
 
     [Fact]
+    public void TrainingKeepsTheRelicBonusOutOfTheSavedStats()
+    {
+        PlayerPrefs.SetInt("SoAtt", 2);
+        PlayerPrefs.SetInt("SoDf", 3);
+        SpawnPlayers players = LobbyWithPlayers();
+        db.maxGold = 100;
+        players.TrainingAttack();
+        players.TrainingDefence();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
+        UnityHost.Step();
+        players = LobbyWithPlayers();
+        Assert.Equal(("3", "4"), (players.soldierAt_t.text, players.soldierDf_t.text));
+    }
+
+    [Fact]
     public void TrainingPricesRiseByLevelAndAreNeededInFull()
     {
         PlayerPrefs.SetInt("SoldierLevelAt", 21);

@@ -63,6 +63,20 @@ public class TreasureTests : GameTest
     }
 
     [Fact]
+    public void MilkFromTheTreasureLightsItsGiftInTheNextLobby()
+    {
+        TreasureScene(1);
+        TreasureBox box = Box(1);
+        UnityHost.Step();
+        box.Milk();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
+        UnityHost.Step();
+        Lobby();
+        UnityHost.Step();
+        Assert.True(achievement.Select[26].activeSelf);
+    }
+
+    [Fact]
     public void BonusBoardWaitsForTwoKeysAndRemembersTheDungeonAndTheCamera()
     {
         TreasureScene(1);

@@ -45,7 +45,7 @@ public class WorldMapTests : GameTest
         Assert.True(battle.boss[0].activeSelf && !battle.boss[1].activeSelf && !battle.bossButton.interactable);
 
         battle.SkillMoraleUp();
-        Assert.Equal(0.25f, battle.army02MoraleGage.fillAmount);
+        Assert.Equal(0.7f, battle.army02MoraleGage.fillAmount);
         Assert.Equal(35f, battle.army02Morale);
 
         battle.BattleOpenEp1_Sea(1);
