@@ -21,6 +21,7 @@ public class Achievement : MonoBehaviour {
 		for (int i = 1; i < Select.Length; i++) {
 			if (Select [i].activeSelf == true) {
 				giftButton.GetComponent<Animator>().Play ("Lobby_Gift_01");
+				break;
 			} else if (Select [i].activeSelf == false) {
 				giftButton.GetComponent<Animator>().Play ("Lobby_Gift_03");
 			}

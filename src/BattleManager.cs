@@ -176,8 +176,8 @@ public class BattleManager : MonoBehaviour
     //전투 스킬 사용 --> 사기 대폭 상승
     public void SkillMoraleUp()
     {
-        // Raises each army's morale by 10, then fills the gauges as Start does, morale over cap;
-        // CanBossBattle is not called here.
+        // Raises each army's morale by 10, then fills the gauges as Start does, morale over cap,
+        // and opens the boss when all three are full.
         army01Morale += 10;
         army02Morale += 10;
         army03Morale += 10;
@@ -185,6 +185,7 @@ public class BattleManager : MonoBehaviour
         army01MoraleGage.fillAmount = army01Morale / army01MaxMorale;
         army02MoraleGage.fillAmount = army02Morale / army02MaxMorale;
         army03MoraleGage.fillAmount = army03Morale / army03MaxMorale;
+        CanBossBattle();
     }
 
     public void SkillMoraleUpAds()

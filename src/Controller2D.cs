@@ -218,6 +218,8 @@ public class Controller2D : MonoBehaviour
 		//攻撃できる状態
 		attack = true;
 
+		StopCoroutine (knuck_coroutine);
+		StopCoroutine (move_coroutine);
 		knuck_coroutine = StartCoroutine (KnuckBack ());
 	}
 
@@ -314,6 +316,7 @@ public class Controller2D : MonoBehaviour
 		if (col.gameObject.tag == "DamageZone") {
 			//攻撃された時、Damageアニメを流す
 			m_Anim.Play ("Damage");
+			getDamage = (int)(current_HP * 0.5f);
 			current_HP -= (current_HP) * 0.5f;
 			//ダメージの値を表示
 			DamageNum ();
@@ -342,6 +345,8 @@ public class Controller2D : MonoBehaviour
 				att.clip = damageSound [Random.Range (0, damageSound.Length)];
 				att.Play ();
 
+				StopCoroutine (knuck_coroutine);
+				StopCoroutine (move_coroutine);
 				knuck_coroutine = StartCoroutine (KnuckBack ());
 			}
 		}
@@ -428,6 +433,8 @@ public class Controller2D : MonoBehaviour
 					att.clip = damageSound [Random.Range (0, damageSound.Length)];
 					att.Play ();
 
+					StopCoroutine (knuck_coroutine);
+					StopCoroutine (move_coroutine);
 					knuck_coroutine = StartCoroutine (KnuckBack ());
 				}
 
@@ -584,6 +591,7 @@ public class Controller2D : MonoBehaviour
 	private IEnumerator MoveFront ()
 	{//前方へ続く系
 		if (current_HP > 0 && gman.canAttack == true) {
+			moveX = 0f;
 			if (battleId == 0 && GameObject.Find ("enemy01")) {
 				moveX = GameObject.Find ("enemy01").transform.position.x - 0.2f;
 			}
@@ -599,8 +607,6 @@ public class Controller2D : MonoBehaviour
 
 			if (GameObject.FindGameObjectWithTag ("Boss")) {
 				moveX = GameObject.FindGameObjectWithTag ("Boss").transform.position.x - 0.2f;
-			} else {
-				moveX = 0f;
 			}
 
 
@@ -633,6 +639,7 @@ public class Controller2D : MonoBehaviour
 	{
 		if (girl == true && girlMp < 20) {
 			gman.girl_Skill_Button.interactable = false;
+			return;
 		}
 
 		if (girl == true && girlMp >= 20) {
@@ -674,7 +681,7 @@ public class Controller2D : MonoBehaviour
 			getgo.transform.localScale = new Vector2 (0.3f, 0.3f);
 		}
 
-		if (soldier == false) {
+		if (soldier == false && girl == false) {
 			GameObject getgo = Instantiate (skillBullet, atPoint.transform.position, atPoint.transform.rotation) as GameObject;
 			getgo.transform.localScale = new Vector2 (0.4f, 0.4f);
 		}

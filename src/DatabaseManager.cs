@@ -341,7 +341,7 @@ public class DatabaseManager : MonoBehaviour
         int totalList2 = userList2.Length - 1;
 
         float height2 = 30 * totalList2;
-        for (int i = 1; i < 2; i++)
+        for (int i = 1; i < 2 && i < userList2.Length; i++)
         {
             Transform newData2 = Instantiate(userTop.GetChild(0), userTop);
             newData2.gameObject.SetActive(true);

@@ -116,6 +116,7 @@ public class DialogueSystem : MonoBehaviour
             BackImage[num - 1].SetActive(false);
 
             StartCoroutine(CountTime());
+            yield break;
         }
         if (num == maxText && Auto == true && ending == true)
         {

@@ -200,7 +200,7 @@ public class Enemy : MonoBehaviour {
     IEnumerator WaitForSomeTime(){
         Vector2 currentPos = transform.position;
         float rate = 0;
-		if(GameObject.Find("enemy01")){
+		if(gameObject.name == "enemy01"){
 			Transform spaceMarket = GameObject.Find("P01").transform;
 			Vector2 relativePos = new Vector2(spaceMarket.transform.position.x + 0.15f, transform.position.y);
 			while (rate < 1.0f) {
@@ -212,7 +212,7 @@ public class Enemy : MonoBehaviour {
 				yield return null;
 			}
 		}
-		if(GameObject.Find("enemy02")){
+		if(gameObject.name == "enemy02"){
 			Transform spaceMarket = GameObject.Find("P02").transform;
 			Vector2 relativePos = new Vector2(spaceMarket.transform.position.x + 0.15f, transform.position.y);
 			while (rate < 1.0f) {
@@ -224,7 +224,7 @@ public class Enemy : MonoBehaviour {
 				yield return null;
 			}
 		}
-		if(GameObject.Find("enemy03")){
+		if(gameObject.name == "enemy03"){
 			Transform spaceMarket = GameObject.Find("P03").transform;
 			Vector2 relativePos = new Vector2(spaceMarket.transform.position.x + 0.12f, transform.position.y);
 			while (rate < 1.0f) {
@@ -236,7 +236,7 @@ public class Enemy : MonoBehaviour {
 				yield return null;
 			}
 		}
-		if(GameObject.Find("enemyS")){
+		if(gameObject.name == "enemyS"){
 			Transform spaceMarket = GameObject.Find("S01").transform;
 			Vector2 relativePos = new Vector2(spaceMarket.transform.position.x + 0.15f, transform.position.y);
 			while (rate < 1.0f) {
@@ -249,7 +249,7 @@ public class Enemy : MonoBehaviour {
 			}
 		}
 		      
-		StartCoroutine(MoveBackPlace());
+		move_coroutine = StartCoroutine(MoveBackPlace());
     }
 	//다시 뒤로 이동
 	IEnumerator MoveBackPlace(){
@@ -331,7 +331,8 @@ public class Enemy : MonoBehaviour {
             float critcalPercent = Random.Range(0f,1f);
             
             gameObject.GetComponent<Animator>().Play("Edamage");
-            if(critcalPercent > 0.2f){
+            damagenums = 10 + PlayerPrefs.GetInt("GirlSkillAtt");
+            if(critcalPercent > 0.2f+gman.critcal){
                 
                     enemyHealth -= 10 + PlayerPrefs.GetInt("GirlSkillAtt");
                     critcal = 0;
@@ -360,7 +361,7 @@ public class Enemy : MonoBehaviour {
             float critcalPercent = Random.Range(0f,1f);
             
             gameObject.GetComponent<Animator>().Play("Edamage");
-            if(critcalPercent > 0.2f){
+            if(critcalPercent > 0.2f+gman.critcal){
                 DamageCount();
                 enemyHealth -= damagenums;
                 critcal = 0;
@@ -385,7 +386,7 @@ public class Enemy : MonoBehaviour {
             float critcalPercent = Random.Range(0f,1f);
 			
 			gameObject.GetComponent<Animator>().Play("Edamage");
-			if(critcalPercent > 0.2f){
+			if(critcalPercent > 0.2f+gman.critcal){
 				DamageCount();
 				enemyHealth -= damagenums;
 				critcal = 0;

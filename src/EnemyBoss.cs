@@ -582,27 +582,27 @@ public class EnemyBoss : MonoBehaviour
                 // The bar shows the remaining fraction, so 40 of 200 fills 0.2.
                 gman.bossHP.fillAmount = bossHealth / bossMaxHealth;
                 DamageNum();
-            }
 
-            // On defeat, records the boss in PlayerPrefs, clamps health at 0 and writes the morale
-            // key. It then raises the stored unlock level of the current episode to bossNum, never
-            // lowering it, and slows time to a fifth.
-            if (bossHealth <= 0)
-            {
-                PlayerPrefs.SetInt("BossDead", 1);
-                PlayerPrefs.SetInt("BossDeadNum", bossNum);
-                bossHealth = 0;
-                AddExp();
+                // On the hit that defeats the boss, records it in PlayerPrefs, clamps health at 0
+                // and writes the morale key. It then raises the stored unlock level of the current
+                // episode to bossNum, never lowering it, and slows time to a fifth.
+                if (bossHealth <= 0)
+                {
+                    PlayerPrefs.SetInt("BossDead", 1);
+                    PlayerPrefs.SetInt("BossDeadNum", bossNum);
+                    bossHealth = 0;
+                    AddExp();
 
-                if (gman.ep1 && PlayerPrefs.GetInt("UnlockStageEp1") < bossNum)
-                    PlayerPrefs.SetInt("UnlockStageEp1", bossNum);
+                    if (gman.ep1 && PlayerPrefs.GetInt("UnlockStageEp1") < bossNum)
+                        PlayerPrefs.SetInt("UnlockStageEp1", bossNum);
 
-                if (gman.ep2 && PlayerPrefs.GetInt("UnlockStageEp2") < bossNum)
-                    PlayerPrefs.SetInt("UnlockStageEp2", bossNum);
-                // OnTime's 0.5 second wait runs on scaled time, so at 0.2 it lasts about 2.5 real
-                // seconds.
-                Time.timeScale = 0.2f;
-                StartCoroutine(OnTime());
+                    if (gman.ep2 && PlayerPrefs.GetInt("UnlockStageEp2") < bossNum)
+                        PlayerPrefs.SetInt("UnlockStageEp2", bossNum);
+                    // OnTime's 0.5 second wait runs on scaled time, so at 0.2 it lasts about 2.5
+                    // real seconds.
+                    Time.timeScale = 0.2f;
+                    StartCoroutine(OnTime());
+                }
             }
         }
 
@@ -662,8 +662,8 @@ public class EnemyBoss : MonoBehaviour
                             damagenums = UnityEngine.Random.Range(gman.soldier_Att - 3, gman.soldier_Att);
                         }
 
-                        // Rolls above 0.2 deal the base damage with no bonus.
-                        if (critical > 0.2f)
+                        // Rolls above 0.2 plus gman.critcal deal the base damage with no bonus.
+                        if (critical > 0.2f+gman.critcal)
                         {
                             bossHealth -= damagenums;
                             critcal = 0;
@@ -687,22 +687,22 @@ public class EnemyBoss : MonoBehaviour
                         // 10.
                         gman.bossHP.fillAmount = bossHealth / bossMaxHealth;
                         DamageNum();
-                    }
 
-                    // Same defeat steps as for pet bombs.
-                    if (bossHealth <= 0)
-                    {
-                        PlayerPrefs.SetInt("BossDead", 1);
-                        PlayerPrefs.SetInt("BossDeadNum", bossNum);
-                        bossHealth = 0;
-                        AddExp();
-                        if (gman.ep1 && PlayerPrefs.GetInt("UnlockStageEp1") < bossNum)
-                            PlayerPrefs.SetInt("UnlockStageEp1", bossNum);
-                        if (gman.ep2 && PlayerPrefs.GetInt("UnlockStageEp2") < bossNum)
-                            PlayerPrefs.SetInt("UnlockStageEp2", bossNum);
+                        // Same defeat steps as for pet bombs.
+                        if (bossHealth <= 0)
+                        {
+                            PlayerPrefs.SetInt("BossDead", 1);
+                            PlayerPrefs.SetInt("BossDeadNum", bossNum);
+                            bossHealth = 0;
+                            AddExp();
+                            if (gman.ep1 && PlayerPrefs.GetInt("UnlockStageEp1") < bossNum)
+                                PlayerPrefs.SetInt("UnlockStageEp1", bossNum);
+                            if (gman.ep2 && PlayerPrefs.GetInt("UnlockStageEp2") < bossNum)
+                                PlayerPrefs.SetInt("UnlockStageEp2", bossNum);
 
-                        Time.timeScale = 0.2f;
-                        StartCoroutine(OnTime());
+                            Time.timeScale = 0.2f;
+                            StartCoroutine(OnTime());
+                        }
                     }
                 }
             }
@@ -718,7 +718,7 @@ public class EnemyBoss : MonoBehaviour
                 float critical = UnityEngine.Random.Range(0f, 1f);
                 gameObject.GetComponent<Animator>().Play("Edamage");
 
-                if (critical > 0.2f)
+                if (critical > 0.2f+gman.critcal)
                 {
                     bossHealth -= 10 + PlayerPrefs.GetInt("GirlSkillAtt");
                     critcal = 0;
@@ -732,6 +732,22 @@ public class EnemyBoss : MonoBehaviour
 
                 gman.bossHP.fillAmount = bossHealth / bossMaxHealth;
                 DamageNum();
+
+                // Same defeat steps as for pet bombs.
+                if (bossHealth <= 0)
+                {
+                    PlayerPrefs.SetInt("BossDead", 1);
+                    PlayerPrefs.SetInt("BossDeadNum", bossNum);
+                    bossHealth = 0;
+                    AddExp();
+                    if (gman.ep1 && PlayerPrefs.GetInt("UnlockStageEp1") < bossNum)
+                        PlayerPrefs.SetInt("UnlockStageEp1", bossNum);
+                    if (gman.ep2 && PlayerPrefs.GetInt("UnlockStageEp2") < bossNum)
+                        PlayerPrefs.SetInt("UnlockStageEp2", bossNum);
+
+                    Time.timeScale = 0.2f;
+                    StartCoroutine(OnTime());
+                }
             }
         }
     }

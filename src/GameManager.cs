@@ -793,10 +793,11 @@ public class GameManager : MonoBehaviour {
             for (int i = 0; i < asd; i++) {
                 int spawnPointIndex = UnityEngine.Random.Range(0, spawnPoint.Length);
                 int objectIndex = UnityEngine.Random.Range(0, FeverEnemy.Length);
-                Instantiate(FeverEnemy[objectIndex], spawnPoint[spawnPointIndex].position, spawnPoint[spawnPointIndex].rotation);
-                enemy[objectIndex].transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
+                GameObject fever = Instantiate(FeverEnemy[objectIndex], spawnPoint[spawnPointIndex].position, spawnPoint[spawnPointIndex].rotation);
+                fever.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
                 yield return new WaitForSeconds(0.1f);
             }
+            con2D = GameObject.FindGameObjectWithTag("Player").GetComponent<Controller2D>();
             yield return new WaitForSeconds(con2D.SkillTime);
             SD = false;
         }

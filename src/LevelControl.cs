@@ -53,7 +53,7 @@ public class LevelControl : MonoBehaviour {
         Milk = PlayerPrefs.GetInt("Milk");
         // 비율 맞춰지는 코드
 
-        if (Camera.main.aspect == 0.6f || Camera.main.aspect == 0.625f) { // 16:9 , 16:10
+        if (Camera.main.aspect == 0.5625f || Camera.main.aspect == 0.6f || Camera.main.aspect == 0.625f) { // 16:9 , 16:10
             for (int i = 0; i < allCanvas.Length; i++) {
 
                 allCanvas[i].matchWidthOrHeight = 1.0f;
@@ -233,7 +233,7 @@ public class LevelControl : MonoBehaviour {
                 PlayerPrefs.SetInt("GirlTreasure" + i, 1);
             }
         }
-        for (int i = 126; i < 138; i++) {
+        for (int i = 129; i < 138; i++) {
             if (girlsTreasure[i] == 1 && PlayerPrefs.GetInt("GirlTreasure" + i) == 0) {
                 PlayerPrefs.SetInt("GirlSkillAtt", PlayerPrefs.GetInt("GirlSkillAtt") + 2);
                 PlayerPrefs.SetInt("GirlTreasure" + i, 1);
@@ -353,6 +353,7 @@ public class LevelControl : MonoBehaviour {
             PlayerPrefs.SetInt("GirlMaxMp", PlayerPrefs.GetInt("GirlMaxMp") + 10);
             PlayerPrefs.SetInt("GirlTreasure147", 1);
             girlHeal = PlayerPrefs.GetInt("GirlHeal");
+            girlMaxMP = PlayerPrefs.GetInt("GirlMaxMp");
         }
 
         //합체 스킬 온

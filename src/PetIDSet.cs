@@ -26,22 +26,20 @@ public class PetIDSet : MonoBehaviour {
 		
 	}
 
-	public void Select() {
-		for (int _i = 0; _i < selectParant.Length; _i++) {
-			if (_i == seletionIndexPet) {
-				return;
-			}
-
-			if (_i < 0 || _i >= models.Count) {
-				return;
-			}
-
-			models [seletionIndexPet].SetActive (false);
-
-			seletionIndexPet = _i;
-
-			models [seletionIndexPet].SetActive (true);
+	public void Select(int _i) {
+		if (_i == seletionIndexPet) {
+			return;
 		}
+
+		if (_i < 0 || _i >= models.Count) {
+			return;
+		}
+
+		models [seletionIndexPet].SetActive (false);
+
+		seletionIndexPet = _i;
+
+		models [seletionIndexPet].SetActive (true);
 	}
 
 	public void SaveSeletion() {

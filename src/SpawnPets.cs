@@ -58,11 +58,10 @@ public class SpawnPets : MonoBehaviour {
 
 		for (int i = 0; i < pet.Length; i++) {
 
-			// A pet is hidden if any slot holds a nonzero index other than its own. For example,
-			// with ArmyPet01=2, the other slots at 0 and four pets, pets 0, 1 and 3 are hidden and
-			// pet 2 is not. A slot value of 0 never hides anything, and pet 0 is switched on again
-			// below.
-			if(PlayerPrefs.GetInt("ArmyPet01")!= i&&PlayerPrefs.GetInt("ArmyPet01") >0||PlayerPrefs.GetInt("ArmyPet02")!= i&&PlayerPrefs.GetInt("ArmyPet02")> 0||PlayerPrefs.GetInt("ArmyPet03")!= i&&PlayerPrefs.GetInt("ArmyPet03") > 0){
+			// A pet is hidden if no slot holds its index. For example, with ArmyPet01=2, the other
+			// slots at 0 and four pets, pets 1 and 3 are hidden; with all slots at 0 only pet 0
+			// stays.
+			if(PlayerPrefs.GetInt("ArmyPet01")!= i&&PlayerPrefs.GetInt("ArmyPet02")!= i&&PlayerPrefs.GetInt("ArmyPet03")!= i){
 				
 				pet[i].gameObject.SetActive (false);
 				battlePet[i].gameObject.SetActive (false);		

@@ -676,7 +676,7 @@ public class SpawnPlayers : MonoBehaviour
                 PlayerPrefs.SetInt("SoldierLevelHp", soldierLevelHp);
                 PlayerPrefs.SetInt("SoldierHp", soldierHp);
                 PlayerPrefs.SetInt("SoldiermaxHp", soldiermaxHp);
-                priceHp.text = (soldierLevelDf * 20).ToString();
+                PriceText();
                 traingButton[2].SetActive(true);
                 traingButtonNow[2].SetActive(false);
                 PlayerPrefs.SetInt("StartTrainingHp", 0);
@@ -839,14 +839,14 @@ public class SpawnPlayers : MonoBehaviour
             dbm.User_SaveGoods();
 
             soldierLevelHp++;
-            soldierHp = soldierLevelHp * 20;
-            soldiermaxHp = soldierLevelHp * 20;
+            soldierHp = soldiermaxHp + 20;
+            soldiermaxHp = soldierHp;
             exp++;
             SoldierLevelMax();
             LevelUp();
 
-            PlayerPrefs.SetInt("SoldierHp", soldierHp);
-            PlayerPrefs.SetInt("SoldiermaxHp", soldiermaxHp);
+            PlayerPrefs.SetInt("SoldierHp", soldierHp - PlayerPrefs.GetInt("SoHp"));
+            PlayerPrefs.SetInt("SoldiermaxHp", soldiermaxHp - PlayerPrefs.GetInt("SoHp"));
             PlayerPrefs.SetInt("SoldierLevelHp", soldierLevelHp);
             PriceText();
             traingButton[2].SetActive(false);
@@ -985,7 +985,10 @@ public class SpawnPlayers : MonoBehaviour
             timeTextAtt--;
             timeSpanAtt++;
             yield return new WaitForSeconds(1);
-            ActionAtt();
+            if (timeSpanAtt < checkTimeAtt)
+            {
+                ActionAtt();
+            }
         }
 
         if (timeSpanAtt >= checkTimeAtt)
@@ -1017,7 +1020,10 @@ public class SpawnPlayers : MonoBehaviour
             timeTextDfc--;
             timeSpanDfc++;
             yield return new WaitForSeconds(1);
-            ActionDfc();
+            if (timeSpanDfc < checkTimeDfc)
+            {
+                ActionDfc();
+            }
         }
 
         if (timeSpanDfc >= checkTimeDfc)
@@ -1049,7 +1055,10 @@ public class SpawnPlayers : MonoBehaviour
             timeTextHp--;
             timeSpanHp++;
             yield return new WaitForSeconds(1);
-            ActionHp();
+            if (timeSpanHp < checkTimeHp)
+            {
+                ActionHp();
+            }
         }
 
         if (timeSpanHp >= checkTimeHp)
@@ -1081,7 +1090,10 @@ public class SpawnPlayers : MonoBehaviour
             timeTextRe--;
             timeSpanRe++;
             yield return new WaitForSeconds(1);
-            ActionRe();
+            if (timeSpanRe < checkTimeRe)
+            {
+                ActionRe();
+            }
         }
 
         if (timeSpanRe >= checkTimeRe)
@@ -1090,8 +1102,8 @@ public class SpawnPlayers : MonoBehaviour
             traingButton[3].SetActive(true);
             traingButtonNow[3].SetActive(false);
 
-            GameObject pera = Instantiate(traEffect, traingButtonNow[4].transform.position,
-                                            traingButtonNow[4].transform.rotation);
+            GameObject pera = Instantiate(traEffect, traingButtonNow[3].transform.position,
+                                            traingButtonNow[3].transform.rotation);
             pera.transform.SetParent(traEffectPlace.transform);
             pera.transform.localScale = new Vector3(1f, 1f, 1f);
 
@@ -1289,7 +1301,7 @@ public class SpawnPlayers : MonoBehaviour
                 restCat[PlayerPrefs.GetInt("ArmyLeader01")].transform.position = new Vector3(where[0].transform.position.x, where[0].transform.position.y, 0);
 
                 restCat[PlayerPrefs.GetInt("ArmyLeader02")].SetActive(true);
-                restCat[PlayerPrefs.GetInt("ArmyLeader02")].transform.SetParent(where[0]);
+                restCat[PlayerPrefs.GetInt("ArmyLeader02")].transform.SetParent(where[1]);
                 restCat[PlayerPrefs.GetInt("ArmyLeader02")].transform.localScale = new Vector3(1f, 1f, 1f);
                 restCat[PlayerPrefs.GetInt("ArmyLeader02")].transform.position = new Vector3(where[1].transform.position.x, where[1].transform.position.y, 0);
 
@@ -1711,7 +1723,10 @@ public class SpawnPlayers : MonoBehaviour
             PlayerPrefs.SetFloat("timeTextAv01", timeTextAv01);
             PlayerPrefs.SetFloat("timeSpanAv01", timeSpanAv01);
             yield return new WaitForSeconds(1);
-            ActionAv01();
+            if (timeSpanAv01 < checkTimeAv01)
+            {
+                ActionAv01();
+            }
         }
 
         if (timeSpanAv01 >= checkTimeAv01)
@@ -1750,7 +1765,10 @@ public class SpawnPlayers : MonoBehaviour
             PlayerPrefs.SetFloat("timeTextAv02", timeTextAv02);
             PlayerPrefs.SetFloat("timeSpanAv02", timeSpanAv02);
             yield return new WaitForSeconds(1);
-            ActionAv02();
+            if (timeSpanAv02 < checkTimeAv02)
+            {
+                ActionAv02();
+            }
         }
 
         if (timeSpanAv02 >= checkTimeAv02)
@@ -1789,7 +1807,10 @@ public class SpawnPlayers : MonoBehaviour
             PlayerPrefs.SetFloat("timeSpanAv03", timeSpanAv03);
             Debug.Log(timeSpanAv03);
             yield return new WaitForSeconds(1);
-            ActionAv03();
+            if (timeSpanAv03 < checkTimeAv03)
+            {
+                ActionAv03();
+            }
         }
 
         if (timeSpanAv03 >= checkTimeAv03)
@@ -1829,7 +1850,10 @@ public class SpawnPlayers : MonoBehaviour
             PlayerPrefs.SetFloat("timeTextAv04", timeTextAv04);
             PlayerPrefs.SetFloat("timeSpanAv04", timeSpanAv04);
             yield return new WaitForSeconds(1);
-            ActionAv04();
+            if (timeSpanAv04 < checkTimeAv04)
+            {
+                ActionAv04();
+            }
         }
 
         if (timeSpanAv04 >= checkTimeAv04)

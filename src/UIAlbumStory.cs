@@ -48,7 +48,7 @@ public class UIAlbumStory : MonoBehaviour
     {
         for(int i = 0; i < titles.Length; i++)
         {
-            titles[i].SetActive(true);
+            titles[i].SetActive(false);
         }
         storyBoard[Num].SetActive(true);
     }
@@ -58,6 +58,10 @@ public class UIAlbumStory : MonoBehaviour
         for(int i = 0; i< storyBoard.Length; i++)
         {
             storyBoard[i].SetActive(false);
+        }
+        for(int i = 0; i < titles.Length; i++)
+        {
+            titles[i].SetActive(true);
         }
     }
 

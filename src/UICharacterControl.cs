@@ -217,7 +217,7 @@ public class UICharacterControl : MonoBehaviour
 
         float exp = exp_St;
         float maxExp = maxExp_St;
-        float score = (float)exp / (float)maxExp;
+        float score = maxExp > 0 ? exp / maxExp : 1;
         expBar.fillAmount = score;
 
     }
@@ -372,7 +372,7 @@ public class UICharacterControl : MonoBehaviour
 
         float exp = exp_St;
         float maxExp = maxExp_St;
-        float score = (float)exp / (float)maxExp;
+        float score = maxExp > 0 ? exp / maxExp : 1;
         expBar.fillAmount = score;
     }
 

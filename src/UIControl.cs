@@ -159,6 +159,7 @@ public class UIControl : MonoBehaviour
     public void ToLobby()
     {
         Time.timeScale = 1;
+        dbM.User_SaveGoods();
         if (PlayerPrefs.GetInt("SeletedEnglish") == 1)
         {
             SceneManager.LoadScene("Loading_Lobby_En");

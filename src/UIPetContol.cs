@@ -93,7 +93,7 @@ public class UIPetContol : MonoBehaviour
         }
         else
         {
-            Select.interactable = true;
+            Select.interactable = PlayerPrefs.GetInt("UnlockPet"+ID) == 1;
 
             selectController_Pet.selectedPet[ID].SetActive(false);
         }

@@ -88,6 +88,7 @@ public class UIShop : MonoBehaviour
     /// </summary>
     public void BuyGold(int num)
     {
+        int stones = dbM.catStone;
         if(num == 0)
         {
             // The full price is required. With 9 stones, pack 0 fails: the dialogs close and the
@@ -185,11 +186,13 @@ public class UIShop : MonoBehaviour
                 CloseBuyGold();
             }
         }
-        // These lines run on every call, whatever the pack or outcome. The final CloseBuyGold
-        // hides all exchange dialogs, leaving only Succes or Notstone visible.
-        PlayerPrefs.SetInt("GoldBuy", 1);
-
-        google.UnlockAchievement();
+        // A paid exchange sets the purchase flag and unlocks the achievement. The final
+        // CloseBuyGold hides all exchange dialogs, leaving only Succes or Notstone visible.
+        if (dbM.catStone < stones)
+        {
+            PlayerPrefs.SetInt("GoldBuy", 1);
+            google.UnlockAchievement();
+        }
 
 
         CloseBuyGold();

@@ -19,6 +19,7 @@ public class AchievementTests : GameTest
         UnityHost.Step();
         Assert.True(achievement.Closed[0].activeSelf && !achievement.Select[0].activeSelf);
         Assert.True(achievement.Select[1].activeSelf && achievement.Select[2].activeSelf && !achievement.Select[3].activeSelf);
+        Assert.Equal("Lobby_Gift_01", achievement.giftButton.GetComponent<Animator>().state);
 
         day.GiftOn();
         Assert.True(day.gift.activeSelf && day.SupCatEffect.activeSelf);

@@ -131,6 +131,11 @@ public class BattleTests : BattleTest
         UnityHost.Step();
         Assert.Equal("Loading_Lobby", ActiveScene);
         Battle(town: 1, stage: 0, ep1: false);
+        Registered("ari");
+        ui.ToLobby();
+        UnityHost.Step();
+        Assert.Equal(("Loading_Lobby", "Saved"), (ActiveScene, db.set_result.text));
+        Battle(town: 1, stage: 0, ep1: false);
         UnityHost.Step();
         gman.ToWorldMap();
         UnityHost.Step();
@@ -179,6 +184,7 @@ public class BattleTests : BattleTest
     {
         PlayerPrefs.SetInt("ArmyLeader01", 2);
         Battle(town: 1, stage: 0);
+        gman.startWait = 10;
         UnityHost.Run(2.5f);
         Controller2D p1 = Army("P01");
         gman.OrderSpPoint();

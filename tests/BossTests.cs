@@ -14,7 +14,7 @@ public class BossTests : BattleTest
         (boss.longAttack, boss.MaxhazardCount, boss.BossStartWait, boss.waitAttackTime, boss.attakRate) = (true, 3, 1, 0.5f, 1);
         boss.atPoint = new[] { Child(b, "AtPoint0"), Child(b, "AtPoint1") };
         boss.BossWeapon = Enumerable.Range(0, 6).Select(i => Shot("Weapon" + i, "BossWeapon")).ToArray();
-        (boss.bossExplosion, boss.bossWhite) = (Prefab("BossExplosion"), Prefab("BossWhite"));
+        (boss.bossExplosion, boss.bossWhite) = (Prefab("BossExplosion"), Prefab("BossWhite", "BossWhite"));
         boss.attackSound = new[] { new AudioClip() };
         boss.damageSound = new[] { new AudioClip() };
         boss.attackPlay = b.AddComponent<AudioSource>();
@@ -43,8 +43,10 @@ public class BossTests : BattleTest
         PlayerPrefs.SetInt("SeletedEnglish", 1);
         PlayerPrefs.SetInt("ArmyLeader01", 3);
         PlayerPrefs.SetInt("UnlockStageEp1", 2);
+        PlayerPrefs.SetFloat("GMcritical", 1);
+        PlayerPrefs.SetInt("CharLevel_3", 20);
         Battle(town: 3, stage: 3);
-        gman.boss[3] = BossPrefab(3, 40);
+        gman.boss[3] = BossPrefab(3, 100);
         UnityHost.Step();
         UnityHost.Step();
         Assert.True(gman.warning.activeSelf && !gman.white.activeSelf);
@@ -56,19 +58,24 @@ public class BossTests : BattleTest
         Assert.Equal((4, 0), (gman.bossPlusDamage, gman.spawnPoint[0].childCount));
 
         Hit(boss, "PetBoomb");
-        Assert.Equal((37f, 37f / 40), (boss.bossHealth, gman.bossHP.fillAmount));
+        Assert.Equal((97f, 0.97f), (boss.bossHealth, gman.bossHP.fillAmount));
         Assert.Equal("BossDamage", boss.GetComponent<Animator>().state);
         bool missed = false;
         while (boss.bossHealth > 0)
         {
+            float before = boss.bossHealth;
             Hit(boss, "Bullet", "P01_B");
             missed |= boss.miss.activeSelf;
+            Assert.InRange(before - boss.bossHealth, 0, 20 + 4);
         }
         Assert.True(missed);
         Assert.True(gman.comboPoint > 0);
         Assert.Equal((1, 3, 3), (PlayerPrefs.GetInt("BossDead"), PlayerPrefs.GetInt("BossDeadNum"), PlayerPrefs.GetInt("UnlockStageEp1")));
         Assert.Equal(0.2f, Time.timeScale);
         Assert.Equal("BossDeaTh", boss.GetComponent<Animator>().state);
+        Hit(boss, "PetBoomb");
+        Hit(boss, "Bullet", "P01_B");
+        Assert.Single(GameObject.FindGameObjectsWithTag("BossWhite"));
         UnityHost.Run(2.6f);
         Assert.False(boss);
         Assert.Equal(1f, Time.timeScale);
@@ -92,15 +99,15 @@ public class BossTests : BattleTest
     {
         PlayerPrefs.SetInt("UnlockStageEp2", 7);
         PlayerPrefs.SetInt("GirlSkillAtt", 5);
+        PlayerPrefs.SetFloat("GMcritical", 1);
         Battle(town: 4, stage: 3, ep1: false);
         gman.boss[4] = BossPrefab(4, 30);
         UnityHost.Run(0.35f);
         EnemyBoss boss = Boss();
         Hit(boss, "GirlBullet");
-        Assert.InRange(boss.bossHealth, 30 - 15 - 4 - 15, 15);
+        Assert.InRange(boss.bossHealth, 30 - 15 - 4, 15);
         Assert.Equal("Edamage", boss.GetComponent<Animator>().state);
         while (boss.bossHealth > 0) Hit(boss, "GirlBullet");
-        Hit(boss, "PetBoomb");
         Assert.Equal((1, 4, 7), (PlayerPrefs.GetInt("BossDead"), PlayerPrefs.GetInt("BossDeadNum"), PlayerPrefs.GetInt("UnlockStageEp2")));
         Assert.Equal(0f, boss.bossHealth);
     }

@@ -215,8 +215,9 @@ public class CharacterTests : GameTest
     public void PetIsUnlockedWithGoldAndJoinsTheChosenSlot()
     {
         UIPetContol card = PetScene();
-        Assert.True(card.UnlockButton.activeSelf);
+        Assert.True(card.UnlockButton.activeSelf && !card.Select.interactable);
         UnityHost.Step();
+        Assert.True(spawnPets.pet[0].activeSelf && !spawnPets.pet[3].activeSelf && !spawnPets.battlePet[3].activeSelf);
         db.maxGold = 1000;
         card.UnlockUseGold(800);
         Assert.Equal((200, 1), (db.maxGold, PlayerPrefs.GetInt("UnlockPet2")));
@@ -247,7 +248,8 @@ public class CharacterTests : GameTest
         ids.SetActive(true);
         UnityHost.Step();
         Assert.True(ids.transform.GetChild(0).gameObject.activeSelf && !ids.transform.GetChild(1).gameObject.activeSelf);
-        idSet.seletionIndexPet = 2;
+        idSet.Select(2);
+        Assert.True(ids.transform.GetChild(2).gameObject.activeSelf && !ids.transform.GetChild(0).gameObject.activeSelf);
         idSet.SaveSeletion();
         Assert.Equal(2, PlayerPrefs.GetInt("seletionIndexPet"));
     }

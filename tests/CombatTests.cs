@@ -16,11 +16,14 @@ public class CombatTests : BattleTest
     {
         PlayerPrefs.SetInt("ArmyLeader01", 3);
         Battle(town: 2, stage: 0);
+        UnityHost.Run(0.9f);
+        Army("S01").transform.position = new Vector3(-3, 0, 0);
         Enemy foe = FirstEnemy();
         Assert.Equal(20f, foe.enemyHealth);
         float start = foe.transform.position.x;
         UnityHost.Run(0.5f);
         Assert.NotEqual(start, foe.transform.position.x);
+        Assert.True(gman.spawnPoint[3].GetChild(0).position.x < 0);
 
         Hit(foe, "Bullet");
         Assert.True(foe.enemyHealth < 20);
@@ -29,6 +32,10 @@ public class CombatTests : BattleTest
         Assert.Equal("Edamage", foe.GetComponent<Animator>().state);
         Assert.Equal(1, foe.damagePosition.childCount);
         Assert.True(gman.comboPoint >= 1);
+        UnityHost.Run(2.6f);
+        Hit(foe, "Bullet");
+        UnityHost.Run(0.7f);
+        Assert.Equal(1, Running(foe));
         while (foe.enemyHealth > 0) Hit(foe, "Bullet");
         UnityHost.Step();
         Assert.False(foe);
@@ -49,7 +56,10 @@ public class CombatTests : BattleTest
         Enemy foe = FirstEnemy();
         Hit(foe, "GirlBullet");
         Assert.True(foe.critcaldamage.activeSelf);
-        Assert.InRange(foe.enemyHealth, 100 - 10 - 4 - 10, 100 - 11);
+        Assert.InRange(foe.enemyHealth, 100 - 10 - 4, 100 - 11);
+        int combo = gman.comboPoint;
+        Hit(foe, "Bullet");
+        Assert.Equal(combo + 1, gman.comboPoint);
         UnityHost.Run(0.7f);
         Assert.False(foe.critcaldamage.activeSelf);
         float before = foe.enemyHealth;
@@ -59,6 +69,11 @@ public class CombatTests : BattleTest
         UnityHost.Step();
         Assert.False(foe);
         Assert.Equal(0, db.maxGold);
+
+        (gman.FeverEnemy, gman.asd) = (new[] { enemy }, 1);
+        gman.StartCoroutine(gman.SpawnFeverEnemy());
+        Assert.Equal((0.3f, 1f), (GameObject.Find("Enemy(Clone)").transform.localScale.x, enemy.transform.localScale.x));
+        UnityHost.Run(1.2f);
     }
 
     [Fact]
@@ -66,16 +81,21 @@ public class CombatTests : BattleTest
     {
         PlayerPrefs.SetInt("ArmyLeader01", 3);
         Battle(town: 2, stage: 0);
+        gman.spawnPoint[0].position = new Vector3(3, 0, 0);
         UnityHost.Step();
         Controller2D p1 = Army("P01");
         UnityHost.Run(2.5f);
-        Assert.InRange(p1.transform.position.x, -0.15f, 0f);
+        Assert.InRange(p1.transform.position.x, 0f, 3 - 0.2f);
 
+        Hit(p1, "Enemy");
+        Hit(p1, "Enemy");
         Hit(p1, "DamageZone");
         Assert.Equal(p1.hp_St / 2, p1.current_HP);
         Assert.Equal(0.5f, gman.army01_Hp_Gage.fillAmount);
         Assert.Equal("Damage", p1.GetComponent<Animator>().state);
         Assert.Equal(1, p1.damagePosition.childCount);
+        UnityHost.Run(1.1f);
+        Assert.Equal(1, Running(p1));
         while (p1.current_HP > 0) Hit(p1, "DamagePoint");
         Assert.Equal(("Die", 1), (p1.GetComponent<Animator>().state, gman.heroNum));
         Assert.False(p1.GetComponent<Collider2D>().enabled);

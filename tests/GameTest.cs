@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -47,6 +48,14 @@ public abstract class GameTest : IDisposable
     }
 
     protected static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
+
+    // The coroutines still running on a behaviour, read from the engine stand-in's list.
+    protected static int Running(MonoBehaviour owner)
+    {
+        const BindingFlags inside = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+        var all = (System.Collections.IEnumerable)typeof(GameObject).Assembly.GetType("UnityEngine.Engine").GetField("coroutines", inside).GetValue(null);
+        return all.Cast<Coroutine>().Count(co => typeof(Coroutine).GetField("owner", inside).GetValue(co) == owner && !(bool)typeof(Coroutine).GetField("done", inside).GetValue(co));
+    }
 
     protected static GameObject Make(string name, GameObject parent = null, bool active = true)
     {

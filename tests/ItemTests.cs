@@ -18,13 +18,15 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void KnightsDefenceRelicsAreTheirOwnAndNotTheHeroesAttackOnes()
+    public void KnightsRelicsAreTheirOwnAndNotTheHeroesOrTheSkillOnes()
     {
         PlayerPrefs.SetInt("UnlockRelics90", 1);
         PlayerPrefs.SetInt("UnlockRelics99", 1);
+        PlayerPrefs.SetInt("UnlockRelics127", 1);
         LevelControl();
         UnityHost.Step();
         Assert.Equal((1, 1), (PlayerPrefs.GetInt("SoDf"), PlayerPrefs.GetInt("PoAtt")));
+        Assert.Equal((2, 0), (PlayerPrefs.GetInt("SoAtt"), PlayerPrefs.GetInt("GirlSkillAtt")));
     }
 
     [Fact]

@@ -38,7 +38,9 @@ public class SkillTests : BattleTest
 
         Hit(p1, "DamageZone");
         float hurt = p1.current_HP;
+        int shots = GameObject.FindGameObjectsWithTag("SkillBullet").Length;
         players.GirlSkill();
+        Assert.Equal(shots + 1, GameObject.FindGameObjectsWithTag("SkillBullet").Length);
         gman.ReStartgirlSkillTime();
         Assert.Equal((80f, 0.8f), (gman.girl_Mp, gman.girl_Mp_Gage.fillAmount));
         Assert.Equal(hurt + 20, p1.current_HP);
@@ -57,6 +59,7 @@ public class SkillTests : BattleTest
         gman.HpBarFound();
         girl.Skill();
         Assert.Equal(10, girl.girlMp);
+        Assert.Equal((1f, 0), (Time.timeScale, gman.cutInPoint.childCount));
         Assert.False(gman.girl_Skill_Button.interactable);
         gman.ReStartgirlSkillTime();
         Assert.Equal(1f, Gage("Girl_Skill_Gage").fillAmount);

@@ -32,13 +32,13 @@ public class TrainingTests : GameTest
         players.TrainingDefence();
         players.TrainingHp();
         Assert.Equal(40, db.maxGold);
-        Assert.Equal((1, 40), (PlayerPrefs.GetInt("SoldierTotalLevel"), PlayerPrefs.GetInt("SoldiermaxHp")));
+        Assert.Equal((1, 70), (PlayerPrefs.GetInt("SoldierTotalLevel"), PlayerPrefs.GetInt("SoldiermaxHp")));
         Assert.Equal("2", players.levels.text);
         Assert.Equal(1f / 40, players.expGage.fillAmount);
         UnityHost.Run(10.05f);
         Assert.True(players.traingButton[0].activeSelf && !players.traingButtonNow[0].activeSelf && players.traingButton[2].activeSelf);
         Assert.Equal(3, players.traEffectPlace.transform.childCount);
-        Assert.Equal(("2", "2", "40", "2"), (players.soldierAt_t.text, players.soldierDf_t.text, players.soldierHp_t.text, players.soldierLv_t.text));
+        Assert.Equal(("2", "2", "70", "2"), (players.soldierAt_t.text, players.soldierDf_t.text, players.soldierHp_t.text, players.soldierLv_t.text));
     }
 
     [Fact]
@@ -46,14 +46,16 @@ public class TrainingTests : GameTest
     {
         PlayerPrefs.SetInt("SoAtt", 2);
         PlayerPrefs.SetInt("SoDf", 3);
+        PlayerPrefs.SetInt("SoHp", 10);
         SpawnPlayers players = LobbyWithPlayers();
         db.maxGold = 100;
         players.TrainingAttack();
         players.TrainingDefence();
+        players.TrainingHp();
         UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
         UnityHost.Step();
         players = LobbyWithPlayers();
-        Assert.Equal(("3", "4"), (players.soldierAt_t.text, players.soldierDf_t.text));
+        Assert.Equal(("3", "4", "70"), (players.soldierAt_t.text, players.soldierDf_t.text, players.soldierHp_t.text));
     }
 
     [Fact]
@@ -184,6 +186,15 @@ public class TrainingTests : GameTest
         Assert.Equal(1, players.itemPlace[9].childCount);
         Assert.True(players.adventure_Result_set[3].activeSelf && players.adventureStart[3].activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("StartAv04"));
+
+        GameObject cat = Make("AdventureCat03");
+        cat.tag = "Adventure_Cat03";
+        cat.AddComponent<Animator>();
+        (db.catCanLive, db.catStone) = (8, 1);
+        players.Adventure03();
+        players.AdventureFinishAv(0);
+        UnityHost.Run(1.05f);
+        Assert.Equal(1, players.itemPlace[6].childCount);
     }
 
     [Fact]

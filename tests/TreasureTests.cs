@@ -124,7 +124,7 @@ public class TreasureTests : GameTest
         foreach (Button b in stories.storyButton) b.interactable = false;
         stories.storyBoard = Panels(30, false, "StoryBoard");
         stories.storyText = Panels(30, false, "StoryText");
-        stories.titles = Panels(2, false, "Title");
+        stories.titles = Panels(2, true, "Title");
         go.SetActive(true);
         UnityHost.Step();
         Assert.True(viewer.AllButton[41].interactable && viewer.Images[41].activeSelf && !viewer.AllButton[42].interactable);
@@ -137,7 +137,7 @@ public class TreasureTests : GameTest
         Assert.True(!viewer.ViewBoard.activeSelf && viewer.Stop.interactable);
 
         stories.StoryBoardOpen(22);
-        Assert.True(stories.storyBoard[22].activeSelf && stories.titles[1].activeSelf);
+        Assert.True(stories.storyBoard[22].activeSelf && !stories.titles[1].activeSelf);
         GameObject dialogue = Make("StoryDialogue", stories.storyBoard[22], false);
         for (int i = 0; i < 3; i++) Make("Line" + i, dialogue);
         DialogueSystem story = dialogue.AddComponent<DialogueSystem>();
@@ -149,7 +149,7 @@ public class TreasureTests : GameTest
         UnityHost.Run(1.05f);
         Assert.True(dialogue.transform.GetChild(1).gameObject.activeSelf);
         UnityHost.Run(1f);
-        Assert.False(stories.storyBoard[22].activeSelf);
+        Assert.True(!stories.storyBoard[22].activeSelf && stories.titles[1].activeSelf);
         Assert.Equal("Start", ActiveScene);
     }
 

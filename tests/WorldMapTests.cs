@@ -47,6 +47,9 @@ public class WorldMapTests : GameTest
         battle.SkillMoraleUp();
         Assert.Equal(0.7f, battle.army02MoraleGage.fillAmount);
         Assert.Equal(35f, battle.army02Morale);
+        battle.SkillMoraleUp();
+        battle.SkillMoraleUp();
+        Assert.True(battle.boss[1].activeSelf && !battle.boss[0].activeSelf && battle.bossButton.interactable);
 
         battle.BattleOpenEp1_Sea(1);
         UnityHost.Step();
