@@ -218,8 +218,8 @@ public class Controller2D : MonoBehaviour
 		//攻撃できる状態
 		attack = true;
 
-		StopCoroutine (knuck_coroutine);
-		StopCoroutine (move_coroutine);
+		if (knuck_coroutine != null) StopCoroutine (knuck_coroutine);
+		if (move_coroutine != null) StopCoroutine (move_coroutine);
 		knuck_coroutine = StartCoroutine (KnuckBack ());
 	}
 
@@ -345,8 +345,8 @@ public class Controller2D : MonoBehaviour
 				att.clip = damageSound [Random.Range (0, damageSound.Length)];
 				att.Play ();
 
-				StopCoroutine (knuck_coroutine);
-				StopCoroutine (move_coroutine);
+				if (knuck_coroutine != null) StopCoroutine (knuck_coroutine);
+				if (move_coroutine != null) StopCoroutine (move_coroutine);
 				knuck_coroutine = StartCoroutine (KnuckBack ());
 			}
 		}
@@ -433,8 +433,8 @@ public class Controller2D : MonoBehaviour
 					att.clip = damageSound [Random.Range (0, damageSound.Length)];
 					att.Play ();
 
-					StopCoroutine (knuck_coroutine);
-					StopCoroutine (move_coroutine);
+					if (knuck_coroutine != null) StopCoroutine (knuck_coroutine);
+					if (move_coroutine != null) StopCoroutine (move_coroutine);
 					knuck_coroutine = StartCoroutine (KnuckBack ());
 				}
 

@@ -60,7 +60,8 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine)
         {
-            if (routine != null) routine.done = true;
+            if (routine == null) throw new System.NullReferenceException("routine is null");
+            routine.done = true;
         }
 
         public void Invoke(string methodName, float time)
