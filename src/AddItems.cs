@@ -49,7 +49,7 @@ public class AddItems : MonoBehaviour {
 				lvCon.girlsTreasure [itemNum] = 1;
 				PlayerPrefs.SetInt ("UnlockRelics" + itemNum, 1);
 				lvCon.GirlStatus ();
-				GameObject Ment = Instantiate (newItem,transform.position,transform.rotation) as GameObject;
+				GameObject Ment = Instantiate (newItem,transform.position,transform.rotation);
 				Ment.transform.SetParent (transform);
 				Ment.transform.localScale = new Vector3(1, 1, 1);
 			}

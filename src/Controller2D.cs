@@ -246,7 +246,7 @@ public class Controller2D : MonoBehaviour
 
 	private void BulletAttack ()
 	{
-		GameObject attackGo = Instantiate (bullet, atPoint.transform.position, atPoint.transform.rotation) as GameObject;
+		GameObject attackGo = Instantiate (bullet, atPoint.transform.position, atPoint.transform.rotation);
 		attackGo.transform.SetParent (atPoint);
 		attackGo.GetComponent<Rigidbody2D> ().AddForce (atPoint.transform.forward * distance);
 		attackGo.transform.localScale = new Vector3 (1f, 1f, 1f);
@@ -445,7 +445,7 @@ public class Controller2D : MonoBehaviour
 
 	private void DamageNum ()
 	{//ダメージ の数値計算
-		GameObject getD = Instantiate (damageNum, damagePosition.transform.position, damagePosition.transform.rotation) as GameObject;
+		GameObject getD = Instantiate (damageNum, damagePosition.transform.position, damagePosition.transform.rotation);
 		getD.transform.SetParent (damagePosition);
 		getD.transform.localScale = new Vector2 (0.04f, 0.04f);
 		getD.GetComponent<Renderer> ().sortingOrder = 8;
@@ -666,7 +666,7 @@ public class Controller2D : MonoBehaviour
 
 	void PlayCutIn ()
 	{
-		GameObject attackGo = Instantiate (gman.cutIn [charID], gman.cutInPoint.transform.position, gman.cutInPoint.transform.rotation) as GameObject;
+		GameObject attackGo = Instantiate (gman.cutIn [charID], gman.cutInPoint.transform.position, gman.cutInPoint.transform.rotation);
 		attackGo.transform.SetParent (gman.cutInPoint);
 		attackGo.transform.localScale = new Vector3 (1f, 1f, 1f);
 	}
@@ -677,24 +677,24 @@ public class Controller2D : MonoBehaviour
 
 		if (soldier == true) {
 			Vector3 ver = new Vector3 (-0.15f, 0f, 0f);
-			GameObject getgo = Instantiate (skillBullet, ver, atPoint.transform.rotation) as GameObject;
+			GameObject getgo = Instantiate (skillBullet, ver, atPoint.transform.rotation);
 			getgo.transform.localScale = new Vector2 (0.3f, 0.3f);
 		}
 
 		if (soldier == false && girl == false) {
-			GameObject getgo = Instantiate (skillBullet, atPoint.transform.position, atPoint.transform.rotation) as GameObject;
+			GameObject getgo = Instantiate (skillBullet, atPoint.transform.position, atPoint.transform.rotation);
 			getgo.transform.localScale = new Vector2 (0.4f, 0.4f);
 		}
 
 		if (girl == true) {
 			//skillだったらやつ
 			if (PlayerPrefs.GetInt ("GirlSkillOn") == 0) {
-				GameObject getgo = Instantiate (skillBullet, atPoint.transform.position, atPoint.transform.rotation) as GameObject;
+				GameObject getgo = Instantiate (skillBullet, atPoint.transform.position, atPoint.transform.rotation);
 				getgo.transform.localScale = new Vector2 (0.3f, 0.3f);
 			}
 			//normal atack
 			if (PlayerPrefs.GetInt ("GirlSkillOn") == 1) {
-				GameObject getgo = Instantiate (bullet, atPoint.transform.position, atPoint.transform.rotation) as GameObject;
+				GameObject getgo = Instantiate (bullet, atPoint.transform.position, atPoint.transform.rotation);
 				getgo.transform.localScale = new Vector2 (0.3f, 0.3f);
 			}
 

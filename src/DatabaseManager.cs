@@ -128,7 +128,7 @@ public class DatabaseManager : MonoBehaviour
 
         if (database.text == string.Empty && tutorial == true)
         {
-            set_result.text = "인터넷 연결이 끊어졌습니다.".ToString() ;
+            set_result.text = "인터넷 연결이 끊어졌습니다.";
         }
         //ALREADY EXIST?
         if (database.text == "중복입니다")
@@ -255,7 +255,7 @@ public class DatabaseManager : MonoBehaviour
 
                 for (int j = 0; j < capitalize.Length; j++)
                 {
-                    userLister.GetChild(i).GetChild(j).GetComponent<Text>().text = capitalize[j].ToString();
+                    userLister.GetChild(i).GetChild(j).GetComponent<Text>().text = capitalize[j];
                     int.TryParse(userLister.GetChild(1).GetChild(3).GetComponent<Text>().text, out catStone);
                     int.TryParse(userLister.GetChild(1).GetChild(1).GetComponent<Text>().text, out maxGold);
                     int.TryParse(userLister.GetChild(1).GetChild(0).GetComponent<Text>().text, out catCanLive);
@@ -311,7 +311,7 @@ public class DatabaseManager : MonoBehaviour
 
             for (int j = 0; j < capitalize2.Length; j++)
             {
-                userAll.GetChild(i).GetChild(j).GetComponent<Text>().text = capitalize2[j].ToString();
+                userAll.GetChild(i).GetChild(j).GetComponent<Text>().text = capitalize2[j];
             }
         }
     }
@@ -351,7 +351,7 @@ public class DatabaseManager : MonoBehaviour
 
             for (int j = 0; j < capitalize2.Length; j++)
             {
-                userTop.GetChild(1).GetChild(j).GetComponent<Text>().text = capitalize2[j].ToString();
+                userTop.GetChild(1).GetChild(j).GetComponent<Text>().text = capitalize2[j];
             }
         }
     }

@@ -624,7 +624,7 @@ public class GameManager : MonoBehaviour {
     #endregion
 
     public void PlayCutIn() {
-        GameObject cutIns = Instantiate(cutIn[1], cutInPoint.transform.position, cutInPoint.transform.rotation) as GameObject;
+        GameObject cutIns = Instantiate(cutIn[1], cutInPoint.transform.position, cutInPoint.transform.rotation);
         cutIns.transform.SetParent(cutInPoint);
         cutIns.transform.localScale = new Vector2(1, 1);
     }
@@ -696,7 +696,7 @@ public class GameManager : MonoBehaviour {
 
                     if (GameObject.Find("P01")) {
                         if (GameObject.Find("P01").GetComponent<Controller2D>().current_HP > 0) {
-                            GameObject enemys = Instantiate(enemy[objectIndex], spawnPoint[spawnPointIndex].position, spawnPoint[spawnPointIndex].rotation) as GameObject;
+                            GameObject enemys = Instantiate(enemy[objectIndex], spawnPoint[spawnPointIndex].position, spawnPoint[spawnPointIndex].rotation);
                             enemys.transform.SetParent(spawnPoint[spawnPointIndex]);
                             enemys.transform.localScale = new Vector2(0.3f, 0.3f);
                             enemys.GetComponent<Renderer>().sortingOrder = 1;
@@ -705,7 +705,7 @@ public class GameManager : MonoBehaviour {
                     }
                     if (GameObject.Find("P02")) {
                         if (GameObject.Find("P02").GetComponent<Controller2D>().current_HP > 0) {
-                            GameObject enemys1 = Instantiate(enemy[objectIndex1], spawnPoint[spawnPointIndex1].position, spawnPoint[spawnPointIndex1].rotation) as GameObject;
+                            GameObject enemys1 = Instantiate(enemy[objectIndex1], spawnPoint[spawnPointIndex1].position, spawnPoint[spawnPointIndex1].rotation);
                             enemys1.transform.SetParent(spawnPoint[spawnPointIndex1]);
                             enemys1.transform.localScale = new Vector2(0.3f, 0.3f);
                             enemys1.GetComponent<Renderer>().sortingOrder = 3;
@@ -714,7 +714,7 @@ public class GameManager : MonoBehaviour {
                     }
                     if (GameObject.Find("P03")) {
                         if (GameObject.Find("P03").GetComponent<Controller2D>().current_HP > 0) {
-                            GameObject enemys2 = Instantiate(enemy[objectIndex2], spawnPoint[spawnPointIndex2].position, spawnPoint[spawnPointIndex2].rotation) as GameObject;
+                            GameObject enemys2 = Instantiate(enemy[objectIndex2], spawnPoint[spawnPointIndex2].position, spawnPoint[spawnPointIndex2].rotation);
                             enemys2.transform.SetParent(spawnPoint[spawnPointIndex2]);
                             enemys2.transform.localScale = new Vector2(0.3f, 0.3f);
                             enemys2.GetComponent<Renderer>().sortingOrder = 7;
@@ -723,7 +723,7 @@ public class GameManager : MonoBehaviour {
                     }
                     if (GameObject.Find("S01")) {
                         if (GameObject.Find("S01").GetComponent<Controller2D>().current_HP > 0) {
-                            GameObject enemys3 = Instantiate(enemy[objectIndex3], spawnPoint[spawnPointIndex3].position, spawnPoint[spawnPointIndex3].rotation) as GameObject;
+                            GameObject enemys3 = Instantiate(enemy[objectIndex3], spawnPoint[spawnPointIndex3].position, spawnPoint[spawnPointIndex3].rotation);
                             enemys3.transform.SetParent(spawnPoint[spawnPointIndex3]);
                             enemys3.transform.localScale = new Vector2(0.3f, 0.3f);
                             enemys3.GetComponent<Renderer>().sortingOrder = 5;
@@ -774,7 +774,7 @@ public class GameManager : MonoBehaviour {
 
     public void Combo() {
         GameObject comboPoint = GameObject.FindGameObjectWithTag("ComboPoint");
-        GameObject combos = Instantiate(ComboText, comboPoint.transform.position, comboPoint.transform.rotation) as GameObject;
+        GameObject combos = Instantiate(ComboText, comboPoint.transform.position, comboPoint.transform.rotation);
         combos.transform.SetParent(GameObject.Find("UI").transform);
         combos.transform.localScale = new Vector3(1f, 1f, 1);
     }

@@ -60,7 +60,7 @@ public class IngameScore : MonoBehaviour {
 	void RewardAv01()
 	{
 		itemNum = Random.Range (0, extraBonus.Length);
-		GameObject Ment = Instantiate (extraBonus [itemNum],ItemPlace.transform.position,ItemPlace.transform.rotation) as GameObject;
+		GameObject Ment = Instantiate (extraBonus [itemNum],ItemPlace.transform.position,ItemPlace.transform.rotation);
 		Ment.transform.SetParent (ItemPlace);
 		Ment.transform.localScale = new Vector3(1, 1, 1);
 
@@ -68,7 +68,7 @@ public class IngameScore : MonoBehaviour {
 	void RewardAv02()
 	{
 		itemNum = Random.Range (0, extraBonusBoss.Length);
-		GameObject Ment = Instantiate (extraBonusBoss [itemNum],ItemPlace.transform.position,ItemPlace.transform.rotation) as GameObject;
+		GameObject Ment = Instantiate (extraBonusBoss [itemNum],ItemPlace.transform.position,ItemPlace.transform.rotation);
 		Ment.transform.SetParent (ItemPlace);
 		Ment.transform.localScale = new Vector3(1, 1, 1);
 		if (gman.ep1) {

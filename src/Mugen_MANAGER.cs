@@ -46,9 +46,9 @@ public class Mugen_MANAGER : MonoBehaviour
         keyNum = 0;
         canNum = 0;
         goldNum = 0;
-        keyCount.text = "0".ToString();
-        canCount.text = "0".ToString();
-        goldCount.text = "0".ToString();
+        keyCount.text = "0";
+        canCount.text = "0";
+        goldCount.text = "0";
         LetSt();
     }
     void LetSt()

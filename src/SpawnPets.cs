@@ -129,20 +129,20 @@ public class SpawnPets : MonoBehaviour {
 
 		// Each clone spawns at its slot's position and rotation, becomes a child of the slot and
 		// gets unit scale.
-		GameObject petClone1 = Instantiate (pet [PlayerPrefs.GetInt ("ArmyPet01")], spwanPetPlace[0].transform.position, spwanPetPlace[0].transform.rotation) as GameObject;
+		GameObject petClone1 = Instantiate (pet [PlayerPrefs.GetInt ("ArmyPet01")], spwanPetPlace[0].transform.position, spwanPetPlace[0].transform.rotation);
 
 		petClone1.transform.SetParent (spwanPetPlace [0]);
 		
 		petClone1.transform.localScale = new Vector3 (1f, 1f, 1f);
 
-		GameObject petClone2 = Instantiate (pet [PlayerPrefs.GetInt ("ArmyPet02")], spwanPetPlace[1].transform.position, spwanPetPlace[1].transform.rotation) as GameObject;
+		GameObject petClone2 = Instantiate (pet [PlayerPrefs.GetInt ("ArmyPet02")], spwanPetPlace[1].transform.position, spwanPetPlace[1].transform.rotation);
 		
 		petClone2.transform.SetParent (spwanPetPlace [1]);
 		
 		petClone2.transform.localScale = new Vector3 (1f, 1f, 1f);
 
 
-		GameObject petClone3 = Instantiate (pet [PlayerPrefs.GetInt ("ArmyPet03")], spwanPetPlace[2].transform.position, spwanPetPlace[2].transform.rotation) as GameObject;
+		GameObject petClone3 = Instantiate (pet [PlayerPrefs.GetInt ("ArmyPet03")], spwanPetPlace[2].transform.position, spwanPetPlace[2].transform.rotation);
 		
 		petClone3.transform.SetParent (spwanPetPlace [2]);
 		

@@ -26,7 +26,7 @@ public class TestMove : MonoBehaviour {
             }
             else if (ftouch.phase == TouchPhase.Moved) { //손가락으로 화면을 꾹누르고 움직였을때 
                 nowPos = ftouch.position - ftouch.deltaPosition; //현재 닿은 위치값
-                movePos = (Vector3)(prePos - nowPos)*Speed - new Vector3(0,0,0); //닿은 위치값과 이동해서 가까워질 현재좌표값 차이 = 이동하는 과정에서의 손가락이 화면을 닿은 부분
+                movePos = (prePos - nowPos)*Speed; //닿은 위치값과 이동해서 가까워질 현재좌표값 차이 = 이동하는 과정에서의 손가락이 화면을 닿은 부분
                 Mo.transform.Translate(movePos); //캐릭터 이동
                 MoveLimit(); //캐릭터 이동제한
                 prePos = ftouch.position - ftouch.deltaPosition; //닿는 위치값 갱신

@@ -66,7 +66,7 @@ public class TreasureBox : MonoBehaviour {
     
     void GetBossOpen() {
         GameObject GetBossPlace = GameObject.Find("BossGetPosition");
-        GameObject GetBossInstant = (GameObject)Instantiate(GetBoss, GetBossPlace.transform.position, GetBossPlace.transform.rotation);
+        GameObject GetBossInstant = Instantiate(GetBoss, GetBossPlace.transform.position, GetBossPlace.transform.rotation);
         GetBossInstant.transform.SetParent(GetBossPlace.transform);
         GetBossInstant.transform.localScale = new Vector3(1, 1, 1);
     }
