@@ -155,14 +155,11 @@ public class BattleManager : MonoBehaviour
         }
 
         // Fill is morale over cap, so 25 of 50 gives 0.5.
-        float a = army01Morale / army01MaxMorale;
-        army01MoraleGage.fillAmount = a;
+        army01MoraleGage.fillAmount = army01Morale / army01MaxMorale;
 
-        float b = army02Morale / army02MaxMorale;
-        army02MoraleGage.fillAmount = b;
+        army02MoraleGage.fillAmount = army02Morale / army02MaxMorale;
 
-        float c = army03Morale / army03MaxMorale;
-        army03MoraleGage.fillAmount = c;
+        army03MoraleGage.fillAmount = army03Morale / army03MaxMorale;
 
         //보스 활성화 판단
         CanBossBattle();

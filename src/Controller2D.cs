@@ -501,23 +501,20 @@ public class Controller2D : MonoBehaviour
 			
 				texTex_En [ran].SetActive (true);
 				texTex_En [ran].GetComponent<Renderer> ().sortingOrder = 7;
-				Transform childen = texTex_En [ran].transform;//transform.GetChild(i):子供のTransformを取得
-				childen.GetChild (0).GetComponent<Renderer> ().sortingOrder = 8;
+				texTex_En [ran].transform.GetChild (0).GetComponent<Renderer> ().sortingOrder = 8;//transform.GetChild(i):子供のTransformを取得
 			}
 			if (PlayerPrefs.GetInt ("SeletedJapanese") == 1) {
 			
 				texTex_Jp [ran].SetActive (true);
 				texTex_Jp [ran].GetComponent<Renderer> ().sortingOrder = 7;
-				Transform childen = texTex_Jp [ran].transform;//transform.GetChild(i):子供のTransformを取得
-				childen.GetChild (0).GetComponent<Renderer> ().sortingOrder = 8;
+				texTex_Jp [ran].transform.GetChild (0).GetComponent<Renderer> ().sortingOrder = 8;//transform.GetChild(i):子供のTransformを取得
 			}
 			if (PlayerPrefs.GetInt ("SeletedKorean") == 1) {
 				
 
 				texTex [ran].SetActive (true);
 				texTex [ran].GetComponent<Renderer> ().sortingOrder = 7;
-				Transform child = texTex [ran].transform;//transform.GetChild(i):子供のTransformを取得
-				child.GetChild (0).GetComponent<Renderer> ().sortingOrder = 8;
+				texTex [ran].transform.GetChild (0).GetComponent<Renderer> ().sortingOrder = 8;//transform.GetChild(i):子供のTransformを取得
 			}
 		}
 

@@ -298,9 +298,6 @@ public class DatabaseManager : MonoBehaviour
         WWW webRequest2 = new WWW(url_getTValue, getform2);
         yield return webRequest2;
         string[] userList2 = webRequest2.text.Split('\n');
-        int totalList2 = userList2.Length - 1;
-
-        float height2 = 30 * totalList2;
         for (int i = 1; i < userList2.Length; i++)
         {
             Transform newData2 = Instantiate(userAll.GetChild(0), userAll);
@@ -338,9 +335,6 @@ public class DatabaseManager : MonoBehaviour
         WWW webRequest2 = new WWW(url_getTValue, getform2);
         yield return webRequest2;
         string[] userList2 = webRequest2.text.Split('\n');
-        int totalList2 = userList2.Length - 1;
-
-        float height2 = 30 * totalList2;
         for (int i = 1; i < 2 && i < userList2.Length; i++)
         {
             Transform newData2 = Instantiate(userTop.GetChild(0), userTop);

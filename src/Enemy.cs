@@ -152,8 +152,7 @@ public class Enemy : MonoBehaviour {
 		if(textPercent < 0.2f){
 			texTex[random].SetActive(true);
 			texTex[random].GetComponent<Renderer>().sortingOrder = 7;
-			Transform dTransform = texTex[random].transform;
-			dTransform.GetChild(0).GetComponent<Renderer>().sortingOrder = 8;
+			texTex[random].transform.GetChild(0).GetComponent<Renderer>().sortingOrder = 8;
 		}
 		if(textPercent >= 0.2f){
 			TextBoxClose();

@@ -768,24 +768,21 @@ public class EnemyBoss : MonoBehaviour
                 // Puts the bubble at order 7 and its first child at 8 so the child draws on top.
                 // Each bubble therefore needs at least one child with a Renderer.
                 texTex_En[text].GetComponent<Renderer>().sortingOrder = 7;
-                Transform childs = texTex_En[text].transform;
-                childs.GetChild(0).GetComponent<Renderer>().sortingOrder = 8;
+                texTex_En[text].transform.GetChild(0).GetComponent<Renderer>().sortingOrder = 8;
             }
 
             if (PlayerPrefs.GetInt("SeletedJapanese") == 1)
             {
                 texTex_Jp[text].SetActive(true);
                 texTex_Jp[text].GetComponent<Renderer>().sortingOrder = 7;
-                Transform child = texTex_Jp[text].transform;
-                child.GetChild(0).GetComponent<Renderer>().sortingOrder = 8;
+                texTex_Jp[text].transform.GetChild(0).GetComponent<Renderer>().sortingOrder = 8;
             }
 
             if (PlayerPrefs.GetInt("SeletedKorean") == 1)
             {
                 texTex[text].SetActive(true);
                 texTex[text].GetComponent<Renderer>().sortingOrder = 7;
-                Transform object_name = texTex[text].transform;
-                object_name.GetChild(0).GetComponent<Renderer>().sortingOrder = 8;
+                texTex[text].transform.GetChild(0).GetComponent<Renderer>().sortingOrder = 8;
             }
         }
 

@@ -338,8 +338,7 @@ public class GameManager : MonoBehaviour {
     #region TownLangCheckList
 
     void TownCheck() {
-        bool trues = true;
-        if (ep1 == trues && PlayerPrefs.GetInt("SeletedKorean") == 1) {
+        if (ep1 == true && PlayerPrefs.GetInt("SeletedKorean") == 1) {
             if (townNum == 1) {
                 town_01_Name[PlayerPrefs.GetInt("Battle_StageEp1_Num_" + townNum)].SetActive(true);
                 enemy = enemy_town_01;
@@ -386,7 +385,7 @@ public class GameManager : MonoBehaviour {
             }
         }
 
-        if (ep2 == trues && PlayerPrefs.GetInt("SeletedKorean") == 1) {
+        if (ep2 == true && PlayerPrefs.GetInt("SeletedKorean") == 1) {
             if (townNum == 1) {
                 town_01_Name[PlayerPrefs.GetInt("Battle_StageEp2_Num_" + townNum)].SetActive(true);
                 enemy = enemy_town_01;
@@ -433,7 +432,7 @@ public class GameManager : MonoBehaviour {
             }
         }
 
-        if (ep1 == trues && PlayerPrefs.GetInt("SeletedEnglish") == 1) {
+        if (ep1 == true && PlayerPrefs.GetInt("SeletedEnglish") == 1) {
             if (townNum == 1) {
                 town_01_Name_En[PlayerPrefs.GetInt("Battle_StageEp1_Num_" + townNum)].SetActive(true);
                 enemy = enemy_town_01;
@@ -480,7 +479,7 @@ public class GameManager : MonoBehaviour {
             }
         }
 
-        if (ep2 == trues && PlayerPrefs.GetInt("SeletedEnglish") == 1) {
+        if (ep2 == true && PlayerPrefs.GetInt("SeletedEnglish") == 1) {
             if (townNum == 1) {
                 town_01_Name_En[PlayerPrefs.GetInt("Battle_StageEp2_Num_" + townNum)].SetActive(true);
                 enemy = enemy_town_01;
@@ -527,7 +526,7 @@ public class GameManager : MonoBehaviour {
             }
         }
 
-        if (ep1 == trues && PlayerPrefs.GetInt("SeletedJapanese") == 1) {
+        if (ep1 == true && PlayerPrefs.GetInt("SeletedJapanese") == 1) {
             if (townNum == 1) {
                 town_01_Name_Jp[PlayerPrefs.GetInt("Battle_StageEp1_Num_" + townNum)].SetActive(true);
                 enemy = enemy_town_01;
@@ -574,7 +573,7 @@ public class GameManager : MonoBehaviour {
             }
         }
 
-        if (ep2 == trues && PlayerPrefs.GetInt("SeletedJapanese") == 1) {
+        if (ep2 == true && PlayerPrefs.GetInt("SeletedJapanese") == 1) {
             if (townNum == 1) {
                 town_01_Name_Jp[PlayerPrefs.GetInt("Battle_StageEp2_Num_" + townNum)].SetActive(true);
                 enemy = enemy_town_01;
@@ -648,17 +647,16 @@ public class GameManager : MonoBehaviour {
     #region SpawnBoss
     IEnumerator SpawnBoss() {
         yield return new WaitForSeconds(this.bossCount + 0.27f);
-        int townCount = townNum;
 
-        Instantiate(boss[townCount], bossSpawnPoint.position, bossSpawnPoint.rotation);
+        Instantiate(boss[townNum], bossSpawnPoint.position, bossSpawnPoint.rotation);
         if (PlayerPrefs.GetInt("SeletedEnglish") == 1) {
-            this.bossName_En[townCount].SetActive(true);
+            this.bossName_En[townNum].SetActive(true);
         }
         if (PlayerPrefs.GetInt("SeletedJapanese") == 1) {
-            this.bossName_Jp[townCount].SetActive(true);
+            this.bossName_Jp[townNum].SetActive(true);
         }
         if (PlayerPrefs.GetInt("SeletedKorean") == 1) {
-            this.bossName[townCount].SetActive(true);
+            this.bossName[townNum].SetActive(true);
         }
     }
 
@@ -903,8 +901,7 @@ public class GameManager : MonoBehaviour {
                     PlayerPrefs.SetFloat("MapMorale03_TID_Ep2_" + townNum, moral);
                 }
             }
-            float per = moral / Maxmoral;
-            moralGage.fillAmount = per;
+            moralGage.fillAmount = moral / Maxmoral;
         }
  
     }
@@ -1212,21 +1209,17 @@ public class GameManager : MonoBehaviour {
     }
 
     public void HpStatusBarArmy01() {
-        float hp = army01_Hp / army01_Max_Hp;
-        army01_Hp_Gage.fillAmount = hp;
+        army01_Hp_Gage.fillAmount = army01_Hp / army01_Max_Hp;
     }
 
     public void HpStatusBarArmy02() {
-        float hp = army02_Hp / army02_Max_Hp;
-        army02_Hp_Gage.fillAmount = hp;
+        army02_Hp_Gage.fillAmount = army02_Hp / army02_Max_Hp;
     }
     public void HpStatusBarArmy03() {
-        float hp = army03_Hp / army03_Max_Hp;
-        army03_Hp_Gage.fillAmount = hp;
+        army03_Hp_Gage.fillAmount = army03_Hp / army03_Max_Hp;
     }
     public void HpStatusBarSoldier() {
-        float hp = soldier_Hp / soldie_Maxr_Hp;
-        soldier_Hp_Gage.fillAmount = hp;
+        soldier_Hp_Gage.fillAmount = soldier_Hp / soldie_Maxr_Hp;
     }
 
     public void MpStatusBarGirl() {

@@ -587,8 +587,7 @@ public class SpawnPlayers : MonoBehaviour
         PlayerPrefs.SetInt("SoldierTotalexp", exp);
 
         //АцЧшФЁЙй
-        float fill = (float)levelNow / 40;
-        expGage.fillAmount = fill;
+        expGage.fillAmount = (float)levelNow / 40;
 
         if (levelNow == 39)
         {

@@ -215,10 +215,7 @@ public class UICharacterControl : MonoBehaviour
 
         
 
-        float exp = exp_St;
-        float maxExp = maxExp_St;
-        float score = maxExp > 0 ? exp / maxExp : 1;
-        expBar.fillAmount = score;
+        expBar.fillAmount = maxExp_St > 0 ? (float)exp_St / maxExp_St : 1;
 
     }
 
@@ -370,10 +367,7 @@ public class UICharacterControl : MonoBehaviour
             this.maxExp.text = maxExp_St.ToString();
         }
 
-        float exp = exp_St;
-        float maxExp = maxExp_St;
-        float score = maxExp > 0 ? exp / maxExp : 1;
-        expBar.fillAmount = score;
+        expBar.fillAmount = maxExp_St > 0 ? (float)exp_St / maxExp_St : 1;
     }
 
     IEnumerator WhiteAction()
