@@ -9,7 +9,7 @@ public class Camera2D : MonoBehaviour
 	public Transform player;
 	Transform thisTransForm;
 	Vector2 velocity;
-	public float smoothRate = 2.0f * 2;
+	public float smoothRate = 4.0f;
 	
 	void Start ()
 	{

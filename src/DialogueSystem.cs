@@ -235,10 +235,8 @@ public class DialogueSystem : MonoBehaviour
             }
             if (ep1 == true)
             {
-                {
-                    PlayerPrefs.SetInt("Scenario_Ep1" + scenarioNumer, 1);
-                    scenarioSc.scenarios[scenarioNumer].SetActive(false);
-                }
+                PlayerPrefs.SetInt("Scenario_Ep1" + scenarioNumer, 1);
+                scenarioSc.scenarios[scenarioNumer].SetActive(false);
             }
 
             if (ep2 == true)

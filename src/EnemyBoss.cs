@@ -613,13 +613,13 @@ public class EnemyBoss : MonoBehaviour
             {
                 // A roll of 0.3 or less, about 30 percent, is a miss: it shows the miss label and
                 // deals no damage.
-                float miss = UnityEngine.Random.Range(0f, 1f); //적 회피 계산
-                if (miss <= 0.3f)
+                float missPercent = UnityEngine.Random.Range(0f, 1f); //적 회피 계산
+                if (missPercent <= 0.3f)
                 {
                     MissAttack();
                 }
 
-                if (miss > 0.3f)
+                if (missPercent > 0.3f)
                 {
                     // Moves the Boss-tagged object from this object's position toward the spawn
                     // point by at most 5 units.

@@ -771,8 +771,8 @@ public class GameManager : MonoBehaviour {
     }
 
     public void Combo() {
-        GameObject comboPoint = GameObject.FindGameObjectWithTag("ComboPoint");
-        GameObject combos = Instantiate(ComboText, comboPoint.transform.position, comboPoint.transform.rotation);
+        GameObject comboPlace = GameObject.FindGameObjectWithTag("ComboPoint");
+        GameObject combos = Instantiate(ComboText, comboPlace.transform.position, comboPlace.transform.rotation);
         combos.transform.SetParent(GameObject.Find("UI").transform);
         combos.transform.localScale = new Vector3(1f, 1f, 1);
     }
@@ -780,14 +780,14 @@ public class GameManager : MonoBehaviour {
 
     #region EnemyFeverSummon
     public IEnumerator SpawnFeverEnemy() {
-        bool SD = true;
+        bool spawning = true;
 
         if (GameObject.FindGameObjectWithTag("Boss")) {
             asd = 0f;
-            SD = false;
+            spawning = false;
         }
 
-        while (SD) {
+        while (spawning) {
             for (int i = 0; i < asd; i++) {
                 int spawnPointIndex = UnityEngine.Random.Range(0, spawnPoint.Length);
                 int objectIndex = UnityEngine.Random.Range(0, FeverEnemy.Length);
@@ -797,7 +797,7 @@ public class GameManager : MonoBehaviour {
             }
             con2D = GameObject.FindGameObjectWithTag("Player").GetComponent<Controller2D>();
             yield return new WaitForSeconds(con2D.SkillTime);
-            SD = false;
+            spawning = false;
         }
     }
     #endregion

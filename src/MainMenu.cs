@@ -11,7 +11,6 @@ public class MainMenu : MonoBehaviour {
     public float guiPlacementY4;
     public float guiPlacementX1;
     public float guiPlacementX2;
-    public MainMenu() { }
     void OnGUI()
     {
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), backgroundTextuer); //Draw BG

@@ -68,9 +68,9 @@ public class Mugen_MANAGER : MonoBehaviour
             // With int arguments Range excludes the maximum, so every index of Items can be
             // picked.
             int choiceP = UnityEngine.Random.Range(0, Items.Length);
-            GameObject plyer00 = Instantiate(Items[choiceP], spwanplace.transform.position, spwanplace.transform.rotation);
-            plyer00.transform.SetParent(spwanplace);
-            plyer00.transform.localScale = new Vector2(1, 1);
+            GameObject item = Instantiate(Items[choiceP], spwanplace.transform.position, spwanplace.transform.rotation);
+            item.transform.SetParent(spwanplace);
+            item.transform.localScale = new Vector2(1, 1);
             yield return new WaitForSeconds(1f);
             LetSt();
         }

@@ -17,8 +17,7 @@ public class SelectController_back : MonoBehaviour {
     private int buttonLength; //Number of buttons
     void Start()
     {
-        buttonLength = buttons.Length
-            ;
+        buttonLength = buttons.Length;
         distance = new float[buttonLength];
         distanRePosition = new float[buttonLength];
         buttonDistance = (int)Mathf.Abs(buttons[1].GetComponent<RectTransform>().anchoredPosition.x - buttons[0].GetComponent<RectTransform>().anchoredPosition.x);
