@@ -480,9 +480,9 @@ public class SpawnPlayers : MonoBehaviour
 
         if (inGame)
         {
-            GameObject girl = Instantiate(girls[PlayerPrefs.GetInt("GirlSelect")], girlSpawnPlace.transform.position, girlSpawnPlace.transform.rotation);
-            girl.transform.SetParent(girlSpawnPlace);
-            girl.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
+            GameObject girlClone = Instantiate(girls[PlayerPrefs.GetInt("GirlSelect")], girlSpawnPlace.transform.position, girlSpawnPlace.transform.rotation);
+            girlClone.transform.SetParent(girlSpawnPlace);
+            girlClone.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
         }
 
 

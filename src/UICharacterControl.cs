@@ -351,7 +351,7 @@ public class UICharacterControl : MonoBehaviour
             dfT.text = dfc_St.ToString();
             lVT.text = lv_st.ToString();
             curExp.text = exp_St.ToString();
-            this.maxExp.text = maxExp_St.ToString();
+            maxExp.text = maxExp_St.ToString();
         }
 
         if (po)
@@ -364,7 +364,7 @@ public class UICharacterControl : MonoBehaviour
             dfT.text = dfc_St.ToString();
             lVT.text = lv_st.ToString();
             curExp.text = exp_St.ToString();
-            this.maxExp.text = maxExp_St.ToString();
+            maxExp.text = maxExp_St.ToString();
         }
 
         expBar.fillAmount = maxExp_St > 0 ? (float)exp_St / maxExp_St : 1;
