@@ -970,7 +970,7 @@ public class SpawnPlayers : MonoBehaviour
     /// ДоИЅА­ЧбЕЅ СЄШЎШї ИдСіДТ ОЪРН. ИТАд ЕюЗЯЧЯИщ ХИРгОЦЙљРЬЖѓМ­ ЕюЗЯРК Чд.
     /// СЄЧиСј НУАЃ ЕЧИщ ДЉИЃДТ ЙіЦА ЙйВо ШАМКШ­ КёШАМКШ­, БзИЎАэ ЕюЗЯЧЯДТ АЊ 0РИЗЮ ЙйВнЕк ДйНУ НУРл ЙіЦА обС§ЧЯБт
     /// </summary>
-    private System.Collections.IEnumerator DegreAtt()
+    private IEnumerator DegreAtt()
     {
         if (timeTextAtt <= 0)
         {
@@ -1005,7 +1005,7 @@ public class SpawnPlayers : MonoBehaviour
         }
     }
 
-    private System.Collections.IEnumerator DegreDfc()
+    private IEnumerator DegreDfc()
     {
         if (timeTextDfc <= 0)
         {
@@ -1040,7 +1040,7 @@ public class SpawnPlayers : MonoBehaviour
         }
     }
 
-    private System.Collections.IEnumerator DegreHp()
+    private IEnumerator DegreHp()
     {
         if (timeTextHp <= 0)
         {
@@ -1075,7 +1075,7 @@ public class SpawnPlayers : MonoBehaviour
         }
     }
 
-    private System.Collections.IEnumerator DegreRe()
+    private IEnumerator DegreRe()
     {
         if (timeTextRe <= 0)
         {
@@ -1706,7 +1706,7 @@ public class SpawnPlayers : MonoBehaviour
     }
 
 
-    private System.Collections.IEnumerator DegreAv01()
+    private IEnumerator DegreAv01()
     {
         if (timeTextAv01 <= 0)
         {
@@ -1748,7 +1748,7 @@ public class SpawnPlayers : MonoBehaviour
     }
 
 
-    private System.Collections.IEnumerator DegreAv02()
+    private IEnumerator DegreAv02()
     {
         if (timeTextAv02 <= 0)
         {
@@ -1789,7 +1789,7 @@ public class SpawnPlayers : MonoBehaviour
         }
     }
 
-    private System.Collections.IEnumerator DegreAv03()
+    private IEnumerator DegreAv03()
     {
         if (timeTextAv03 <= 0)
         {
@@ -1833,7 +1833,7 @@ public class SpawnPlayers : MonoBehaviour
     }
 
 
-    private System.Collections.IEnumerator DegreAv04()
+    private IEnumerator DegreAv04()
     {
         if (timeTextAv04 <= 0)
         {
