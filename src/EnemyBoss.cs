@@ -583,26 +583,8 @@ public class EnemyBoss : MonoBehaviour
                 gman.bossHP.fillAmount = bossHealth / bossMaxHealth;
                 DamageNum();
 
-                // On the hit that defeats the boss, records it in PlayerPrefs, clamps health at 0
-                // and writes the morale key. It then raises the stored unlock level of the current
-                // episode to bossNum, never lowering it, and slows time to a fifth.
                 if (bossHealth <= 0)
-                {
-                    PlayerPrefs.SetInt("BossDead", 1);
-                    PlayerPrefs.SetInt("BossDeadNum", bossNum);
-                    bossHealth = 0;
-                    AddExp();
-
-                    if (gman.ep1 && PlayerPrefs.GetInt("UnlockStageEp1") < bossNum)
-                        PlayerPrefs.SetInt("UnlockStageEp1", bossNum);
-
-                    if (gman.ep2 && PlayerPrefs.GetInt("UnlockStageEp2") < bossNum)
-                        PlayerPrefs.SetInt("UnlockStageEp2", bossNum);
-                    // OnTime's 0.5 second wait runs on scaled time, so at 0.2 it lasts about 2.5
-                    // real seconds.
-                    Time.timeScale = 0.2f;
-                    StartCoroutine(OnTime());
-                }
+                    Defeated();
             }
         }
 
@@ -688,21 +670,8 @@ public class EnemyBoss : MonoBehaviour
                         gman.bossHP.fillAmount = bossHealth / bossMaxHealth;
                         DamageNum();
 
-                        // Same defeat steps as for pet bombs.
                         if (bossHealth <= 0)
-                        {
-                            PlayerPrefs.SetInt("BossDead", 1);
-                            PlayerPrefs.SetInt("BossDeadNum", bossNum);
-                            bossHealth = 0;
-                            AddExp();
-                            if (gman.ep1 && PlayerPrefs.GetInt("UnlockStageEp1") < bossNum)
-                                PlayerPrefs.SetInt("UnlockStageEp1", bossNum);
-                            if (gman.ep2 && PlayerPrefs.GetInt("UnlockStageEp2") < bossNum)
-                                PlayerPrefs.SetInt("UnlockStageEp2", bossNum);
-
-                            Time.timeScale = 0.2f;
-                            StartCoroutine(OnTime());
-                        }
+                            Defeated();
                     }
                 }
             }
@@ -733,23 +702,33 @@ public class EnemyBoss : MonoBehaviour
                 gman.bossHP.fillAmount = bossHealth / bossMaxHealth;
                 DamageNum();
 
-                // Same defeat steps as for pet bombs.
                 if (bossHealth <= 0)
-                {
-                    PlayerPrefs.SetInt("BossDead", 1);
-                    PlayerPrefs.SetInt("BossDeadNum", bossNum);
-                    bossHealth = 0;
-                    AddExp();
-                    if (gman.ep1 && PlayerPrefs.GetInt("UnlockStageEp1") < bossNum)
-                        PlayerPrefs.SetInt("UnlockStageEp1", bossNum);
-                    if (gman.ep2 && PlayerPrefs.GetInt("UnlockStageEp2") < bossNum)
-                        PlayerPrefs.SetInt("UnlockStageEp2", bossNum);
-
-                    Time.timeScale = 0.2f;
-                    StartCoroutine(OnTime());
-                }
+                    Defeated();
             }
         }
+    }
+
+    /// <summary>
+    /// Runs on the hit that defeats the boss, whatever hit it was: records it in PlayerPrefs,
+    /// clamps health at 0 and writes the morale key. It then raises the stored unlock level of the
+    /// current episode to bossNum, never lowering it, and slows time to a fifth.
+    /// </summary>
+    void Defeated()
+    {
+        PlayerPrefs.SetInt("BossDead", 1);
+        PlayerPrefs.SetInt("BossDeadNum", bossNum);
+        bossHealth = 0;
+        AddExp();
+
+        if (gman.ep1 && PlayerPrefs.GetInt("UnlockStageEp1") < bossNum)
+            PlayerPrefs.SetInt("UnlockStageEp1", bossNum);
+
+        if (gman.ep2 && PlayerPrefs.GetInt("UnlockStageEp2") < bossNum)
+            PlayerPrefs.SetInt("UnlockStageEp2", bossNum);
+        // OnTime's 0.5 second wait runs on scaled time, so at 0.2 it lasts about 2.5 real
+        // seconds.
+        Time.timeScale = 0.2f;
+        StartCoroutine(OnTime());
     }
 
     /// <summary>
